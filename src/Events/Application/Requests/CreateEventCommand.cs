@@ -1,0 +1,142 @@
+using Lanvolio.Events.Models.DTO;
+using Lanvolio.Events.Models.Entities;
+using Lanvolio.Events.Models.Queries;
+using Lanvolio.Utility.DTO.Results;
+using Lanvolio.Utility.Requests;
+using MediatR;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
+
+namespace Lanvolio.Events.Application.Requests;
+
+public class CreateEventCommand : CreateEventRequest, ICommand<EventDto>
+{
+    public CreateEventCommand()
+    {
+    }
+
+    public int MinAge => Personas?.Length switch
+        {
+            0 => 13,
+            _ => Personas?.Min(x => EventPersonas.AgeLimits[x]) ?? 13
+        };
+
+    public int MaxAge => Personas?.Length switch
+    {
+        0 => 13,
+        _ => Personas?.Max(x => EventPersonas.AgeLimits[x]) ?? 13
+    };
+}
+
+public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILogger<CommandHandler<CreateEventCommand, EventDto>> logger,
+    IFileUploader fileUploader, IOptions<AppConfig> config,
+    IMediator mediator, IEventQueryService queryService)
+    : ICommandHandler<CreateEventCommand, EventDto>
+{
+    public async Task<IResult<EventDto>> Handle(CreateEventCommand request, CancellationToken cancellationToken)
+    {
+        var eventId = Guid.NewGuid();
+
+        //Save event center for physical events that don't have an ID supplied (the place they add the venue when creating)
+        var personasAccess = new { request }.Access(x => x.request.Personas, x => queryService.GetPersonas(x.Personas ?? []));
+        var venueAccess= new { request }.Access(x => x.request.VenueId, x => queryService.GetVenue(x.VenueId ?? Guid.Empty));
+        var categoryAccess = new { request }.Access(x => x.request.EventType, x => queryService.GetCategory(x.EventType));
+
+        var personas = await personasAccess.GetAsync();
+        if (personas is null) return Result.Failed<EventDto>("Invalid persona specified");
+
+        if (request.VenueId is null)
+        {
+            var venueRequest = new
+            {
+                venue = request.Venue,
+                stateId = request.StateId,
+                cityId = request.CityId,
+                lgaId = request.LgaId
+            };
+            var eventCenterInput = mediator.Prepare(venueRequest);
+            var response = await mediator.Send(eventCenterInput, cancellationToken);
+
+            request.VenueId = response.Data?.Id;
+        }
+        else
+        {
+            var venue = await venueAccess.GetAsync();
+
+            if (venue is null) return Result.Failed<EventDto>("Invalid venue specified");
+        }
+
+        UploadResult uploadResult = UploadResult.Success();
+        if (request.Image is not null)
+        {
+            uploadResult = await fileUploader.UploadAsync(request.Image, "events", UploadMode.Image);
+            if (!uploadResult.Succeeded) return Result.Failed<EventDto>(uploadResult.Errors);
+        }
+
+        //Create event reminder if requested. All the events and/or venue must exist at this point
+        if (request.ContactList?.Any() == true)
+        {
+            //Check if reminder role exists
+            var reminderRoleExists = await dbContext.Repository<UserRole>().AnyAsync(x => x.RoleId == Models.Enums.UserRole.EventContactList._);
+            if (!reminderRoleExists) return Result.Failed<EventDto>("Bad request");
+            foreach (var r in request.ContactList)
+            {
+                var user = await dbContext.Repository<User>().FindAsync(r);
+                if (user is null) continue;//not returning early here because event reminder is not a core functionality
+
+                var exists = await dbContext.Repository<EventReminder>().AnyAsync(x => x.UserId == r && x.EventId == eventId);
+                if (exists is false)
+                {
+                    var result = EventReminder.Create(eventId, r);
+                    if (result.IsSuccessful)
+                        await dbContext.Repository<EventReminder>().AddAsync(result.Data!);
+                }
+            }
+        }
+
+        var imageUrl = uploadResult.ImageResult is null ? config.Value.BaseUrl + @"/images/default.png" : uploadResult.ImageResult.Url;
+
+        var entity = Event.Create(eventId, request.Title, request.Description, request.StartDate, request.EndDate, request.Venue, request.StateId, request.CityId,
+            request.LgaId, request.FundingType, request.Amount, request.TicketTypes?.Length ?? 0, request.EventType, imageUrl).Data!;
+
+        if (entity is not null)
+            if (request.EventType is Models.Enums.EventType.Online)
+                entity.VenueId = null;
+
+        if (request.TicketTypes is not null)
+            entity.EventTicketTypes = request.TicketTypes.Select(x => EventCategoryPricing.New(eventId, x.Name, x.Description, x.Amount, true).Data!)
+                                                                        .ToList();
+
+        foreach (var persona in personas!)
+        {
+            var eventPersona = EventPersona.New(eventId, persona.Id);
+            if (eventPersona.IsSuccessful is false) continue;
+            
+            var exists = await dbContext.Repository<EventPersona>().AnyAsync(x => x.PersaonType == persona.Id && x.EventId == eventId);
+            if (exists is false)
+                await dbContext.Repository<EventPersona>().AddAsync(eventPersona.Data!);
+        }
+
+        await dbContext.Repository<Event>().AddAsync(entity!);
+
+        if (request.AdCoverageTypeId is not null && request.AdPaymentTypeId is not null)
+        {
+            var adRequest = new
+            {
+                eventId = entity.Id,
+                adCoverageTypeId = request.AdCoverageTypeId.Value,
+                adPaypentTypeId = request.AdPaymentTypeId.Value,
+            };
+
+            var adRequestInput = mediator.Prepare(adRequest);
+            await mediator.Send(adRequestInput);
+        }
+
+        await dbContext.CommitAsync(cancellationToken);
+        await mediator.Publish(new EventCreatedEvent(entity.Id, request), cancellationToken);
+
+        var dto = await queryService.GetEventDto(entity.Id) ?? new EventDto();
+        return Result.Created(dto);
+    }
+}

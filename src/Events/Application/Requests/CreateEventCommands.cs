@@ -1,0 +1,209 @@
+using FluentValidation;
+using Lanvolio.Events.Models.DTO;
+using Lanvolio.Events.Models.Entities;
+using Lanvolio.Events.Models.Enums;
+using Lanvolio.Utility;
+using Lanvolio.Utility.DTO.Results;
+using Lanvolio.Utility.Requests;
+
+namespace Lanvolio.Events.Application.Requests;
+
+public class SendEventInviteCommand : Command
+{
+    public Guid EventId { get; set; }
+    public List<ContactInfo> Contacts { get; set; }
+
+    public class ContactInfo
+    {
+        public string? FirstName { get; set; }
+        public string? LastName { get; set; }
+        public string? PhoneNo { get; set; }
+        public string Email { get; set; }
+        public string? ContactId { get; set; }
+    }
+
+    public class Handler(
+        IUnitOfWork unitOfWork,
+        IValidator<SendEventInviteCommand> validator,
+        ISenderService senderService,
+        IEmailService emailService)
+        : CommandHandler<SendEventInviteCommand>(unitOfWork, validator)
+    {
+        public override async Task<IResult> Handle(SendEventInviteCommand request, CancellationToken cancellationToken)
+        {
+            var @event = await UnitOfWork.EventRepository.SingleOrDefaultAsync(x => x.Id == request.EventId);
+            if (@event == null)
+                return Error("invalid", UNKNOWN, "Invalid event Id");
+
+            var invites = new List<TicketInvite>();
+            foreach (var contact in request.Contacts)
+            {
+                 var invite = await UnitOfWork.InviteeRepository.AddAsync(new()
+                {
+                    Email = contact.Email,
+                    FirstName = contact.FirstName,
+                    LastName = contact.LastName,
+                    EventId = @event.Id,
+                    IsVerified = false,
+                    TicketId = (await UnitOfWork.TicketRepository.AddAsync(new()
+                    {
+                        EventId = @event.Id,
+                        Price = @event.TicketPrice,
+                        DiscountPrice = @event.TicketDiscountPrice,
+                        MaxAttendees = 1,
+                        RemainingAttendees = 1,
+                        Currency = @event.Currency,
+                        TicketReferralCode = ""
+                    }, true)).Id
+                });
+                 
+                 invites.Add(invite);
+            }
+
+            _ = AddMessage(new SendEventInviteMessage
+            {
+                EventId = @event.Id,
+                TicketInviteIds = invites.Select(x=>x.Id).ToList()
+            });
+
+            return Success(UNKNOWN, "Invites sent successfully");
+        }
+    }
+}
+
+public class SetEventReminderCommand : ICommand<Guid>
+{
+    public Guid EventId { get; set; }
+    public int Interval { get; set; }
+    
+    public TimeSpan StartTime { get; } = new (0,0,0);
+    public TimeSpan StopTime { get; } = new (23,59,59);
+}
+
+public class SetEventReminderCommandHandler : ICommandHandler<SetEventReminderCommand, Guid>
+{
+    public async Task<IResult<Guid>> Handle(SetEventReminderCommand request, CancellationToken cancellationToken)
+    {
+        var @event = await UnitOfWork.EventRepository.SingleOrDefaultAsync(x => x.Id == request.EventId);
+        if (@event == null)
+            return Error<Guid>("invalid-event", UNKNOWN, "Invalid event Id");
+        
+        var reminder = new EventReminder()
+        {
+            EventId = @event.Id,
+            Interval = request.Interval,
+            StopTime = request.StopTime,
+            StartTime = request.StartTime
+        };
+        
+        await UnitOfWork.EventReminderRepository.AddAsync(reminder);
+        var response = await UnitOfWork.CommitAsync(cancellationToken);
+        
+        return response.IsSuccessful switch
+        {
+            true => Success(reminder.Id, "Reminder set successfully"),
+            false => Error<Guid>("an-error-occurred", response.ErrorType,
+                response.Status ?? StaticTranslation.AnUnknownErrorOccured)
+        };
+        
+    }
+}
+
+public class UpdateEventCommand : CreateEventRequest, ICommand<EventDto>
+{
+    public Guid EventId { get; set; }
+}
+
+public class UpdateEventCommandHandler : ICommandHandler<UpdateEventCommand, EventDto>
+{
+    public async Task<IResult<EventDto>> Handle(UpdateEventCommand request, CancellationToken cancellationToken)
+    {
+        var @event = await UnitOfWork.EventRepository.SingleOrDefaultAsync(x => x.Id == request.EventId);
+            if (@event == null)
+                return Error<EventDto>("invalid-event", UNKNOWN, "invalid event id");
+            
+            //Process the banner image
+            UploadResult? uploadResult = null;
+
+            if (request.BannerImage != null)
+            {
+                uploadResult = await request.UploadImage(new ImageUploadOptions
+                {
+                    Uploadtype = UploadTypes.FileDocument,
+                    RelatedEntityType = nameof(@event),
+                    RelatedEntityOldId = @event.Id.ToString(),
+                    AlwaysOverwrite = true,
+                    Tags = Utils.CategorizeUploadTags(@event)
+                });
+
+                if (!uploadResult.IsSuccessful)
+                    return Error<EventDto>(uploadResult.ErrorMessages, uploadResult.ErrorType,
+                        uploadResult?.Status ?? UploadResult.ImageCouldNotBeUploeaded);
+                else
+                    @event.BannerImageUri = uploadResult.Data.Path;
+            }
+
+            var eventCenter = await UnitOfWork
+                .EventCentreRepository
+                .SingleOrDefaultAsync(a => a.Id == request.EventCentreId);
+            
+            
+            var contactAddress = (request.AddressId is not null) switch
+            {
+                true => await UnitOfWork.AddressRepository.SingleOrDefaultAsync(x => x.Id == request.AddressId),
+
+                false => await UnitOfWork.AddressRepository.AddAsync(new Address
+                {
+                    Street = request.Street,
+                    Town = request.Town,
+                    Lga = request.Lga,
+                    State = request.State,
+                    CenterLat = request.CenterLat,
+                    CenterLong = request.CenterLong,
+                    OtherInfo = request.OtherInfo,
+                }, true),
+            };
+
+            @event.GroupClassId = request.GroupClassId;
+            @event.EventCentreId = request.EventCentreId;
+            @event.AddressId = contactAddress.Id;
+            @event.Name = request.Name;
+            @event.Description = request.Description;
+            @event.Latitude = request.Latitude ?? contactAddress?.CenterLat ?? eventCenter?.CenterLat ?? 0;
+            @event.Longitude = request.Longitude ?? contactAddress?.CenterLong ?? eventCenter?.CenterLong ?? 0;
+            @event.Type = request.EventType;
+            @event.Status = EventStatus.Upcoming;
+            @event.StartDate = request.StartDate;
+            @event.EndDate = request.EndDate;
+            @event.Location = request.Location;
+            @event.MinAge = request.MinAge;
+            @event.MaxAttendees = request.MaxAttendees;
+            @event.IsToBeRepeated = request.IsToBeRepeated;
+            @event.PrivacySetting = request.PrivacySetting;
+            @event.Password = request.Password;
+            @event.Currency = request.Currency;
+            @event.TicketPrice = request.TicketPrice;
+            @event.TicketDiscountPrice = request.TicketDiscountPrice;
+
+            var previousTotalTickets = @event.TotalTickets;
+            @event.TotalTickets = request.TotalTickets
+                                  ?? (request.MaxAttendees
+                                      ?? @event.TotalTickets
+                                      ?? @event.MaxAttendees);
+            
+            @event.RemainingTicketCount = request.TotalTickets is null
+                ? @event.RemainingTicketCount
+                : @event.RemainingTicketCount + (request.TotalTickets - previousTotalTickets ?? 0);
+
+            var dbResult = await UnitOfWork.CommitAsync(cancellationToken);
+            return dbResult.IsSuccessful switch
+            {
+                true => Success(@event.ToDto(), StaticTranslation.EntityModifiedSuccessful),
+                false => Error<EventDto>(dbResult.ErrorMessages, dbResult.ErrorType,
+                    dbResult.Status ?? StaticTranslation.AnUnknownErrorOccured)
+            };
+    }
+}
+
+public record EventUpdatedEvent(UserIdentity User, DateTime DateUpdated, UpdateEventCommand Command, Event @event)
+    : INotification;

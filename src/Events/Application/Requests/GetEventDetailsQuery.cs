@@ -1,0 +1,22 @@
+using Lanvolio.Events.Models.DTO;
+using Lanvolio.Events.Models.Queries;
+using Lanvolio.Utility.DTO.Results;
+using Lanvolio.Utility.Requests;
+
+namespace Lanvolio.Events.Application.Requests;
+
+public class GetEventDetailsQuery(Guid eventId) : IQuery<EventDto>
+{
+    public Guid EventId => eventId;
+
+    public class Handler(IOptions<AppConfig> configuration, IUnitOfWork<MainDbContext> dbContext, IEventQueryService queryService)
+        : IQueryHandler<GetEventDetailsQuery, EventDto>
+    {
+        public async Task<IResult<EventDto>> Handle(GetEventDetailsQuery request, CancellationToken cancellationToken)
+        {
+            var dto = await queryService.GetEventDto(request.EventId);
+
+            return Result.Success(dto!);
+        }
+    }
+}

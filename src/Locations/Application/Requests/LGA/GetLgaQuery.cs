@@ -1,0 +1,40 @@
+using Microsoft.EntityFrameworkCore;
+using Lanvolio.Locations.Models.DTO;
+using Lanvolio.Locations.Models.Entities;
+using Lanvolio.Locations.Repository.Repository;
+using Lanvolio.Utility.DTO.Results;
+using Lanvolio.Utility.Requests;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Lanvolio.Locations.Application.Requests.LGA;
+
+public class GetLgaQuery : IQuery<List<LgaDto>>
+{
+    public Guid? CountryId { get; set; }
+    public Guid? StateId { get; set; }
+
+    public class Handler(IRepository repository) : QueryHandler<GetLgaQuery, List<LgaDto>>
+    {
+        public override async Task<IResult<List<LgaDto>>> Handle(GetLgaQuery request, CancellationToken cancellationToken)
+        {
+            var filter = new Func<Lga, bool>(x =>
+            (request.StateId == null || x.StateId == request.StateId)
+            );
+
+            var lgas = await repository.GetAllAsync(filter)
+                .Select(x => new LgaDto
+                {
+                    Name = x.Name,
+                    
+                })
+                .ToListAsync();
+
+            return await SuccessResult<List<LgaDto>>.Create(lgas, "Fetched Records Successfully!");
+        }
+
+    }
+}

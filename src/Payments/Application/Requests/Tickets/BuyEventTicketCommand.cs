@@ -1,0 +1,66 @@
+using Lanvolio.Utility.Requests;
+using Lanvolio.Utility.DTO.Results;
+using MediatR;
+using Lanvolio.Payments.Application.Contracts.Repository.Util;
+using Microsoft.Extensions.Logging;
+using Lanvolio.Utility.Util;
+using Lanvolio.Models.Extensions;
+using Lanvolio.Payments.Models.Entities;
+using Lanvolio.Payments.Application.Contracts.Services;
+using Lanvolio.Models.Payments.DTO;
+
+namespace Lanvolio.Payments.Application.Requests.Tickets;
+public class BuyEventTicketCommand : ICommand<TicketPurchaseInfo>
+{
+    public Guid EventId { get; set; }
+    public string Name { get; set; }
+    public string Email { get; set; }
+    public string PhoneNo { get; set; }
+    public Guid TicketTypeId { get; set; }
+    public int TicketCount { get; set; }
+    public string PaymentChannelId { get; set; }
+    public bool Attending { get; set; }
+}
+
+public partial class BuyEventTicketCommandHandler : ICommandHandler<BuyEventTicketCommand, TicketPurchaseInfo>
+{
+    public async Task<IResult<TicketPurchaseInfo>> Handle(BuyEventTicketCommand request, CancellationToken cancellationToken)        
+    {
+        var pChannel = request.PaymentChannelId;
+        
+        var paymentCharge = await _paymentProcessor.GetPaymentChargesAsync(pChannel);
+        if(paymentCharge <= 0) 
+        {
+            return Result.Error("An errro occured while calculating service charge. Please try again later.");
+        }
+
+        
+        var channelName = await _paymentProcessor.GetChannelNameAsync(request.PaymentChannelId);
+        if(String.IsNullOrEmpty(channelName)) 
+        {
+            return Result.Error("An error occured while fetching payment channel. Please try again later");
+        }
+        
+        var user = await _uow.UserRepository.GetUserByIdAsync(_currentUser.Id);
+        
+        var newTicket = new TicketPurchase
+        {
+            User = user,
+            EventId = request.EventId,
+            Customer = $"{user.FirstName} {user.LastName}",
+            TicketTypeId = request.TicketTypeId,
+            TicketCount = request.TicketCount,
+            TotalChargeAmount = request.TicketCount * TicketTypeSetting.PricePerUnit
+        };
+
+        await _uow.TicketPurchase.AddAsync(newTicket);
+        await _uow.SaveChangesAsync();
+
+        var purchaseInfo = new TicketPurchaseInfo
+        {
+            ReferenceNo = newTicket.ReferenceNo
+        };
+
+        return Result.Success(purchaseInfo);
+    }
+}

@@ -1,0 +1,28 @@
+using Lanvolio.Users.DTO;
+using Lanvolio.Users.Models.Entities;
+using MediatR;
+using Microsoft.EntityFrameworkCore;
+
+namespace Lanvolio.Users.Application.Requests.Crews
+{
+    public class DeleteCrewMembersCommand : Command
+    {
+        public Guid CrewId { get; set; }
+        public string[] MemberIds { get; set; }
+        public class Handler : CommandHandler<DeleteCrewMembersCommand>
+        {
+            public override async Task<Utility.DTO.Results.IResult> Handle(DeleteCrewMembersCommand request, CancellationToken cancellationToken)
+            {
+                var crews = await db.CrewMembers
+                    .Where(p => p.CrewId == request.CrewId && request.MemberIds.Contains(p.MemberId))
+                    .ToListAsync(cancellationToken);
+                if(crews.Count > 0)
+                {
+                    db.CrewMembers.RemoveRange(crews);
+                    var (changedSaved, rowsChanged) = await db.SaveChangesAsync(cancellationToken);
+                }
+                return Result(true);
+            }
+        }
+    }
+}

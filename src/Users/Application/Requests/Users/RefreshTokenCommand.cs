@@ -1,0 +1,29 @@
+using Lanvolio.Utility;
+using Lanvolio.Utility.Requests;
+using Lanvolio.Users.Models.DTO;
+using Lanvolio.Users.Models.Entities;
+using MediatR;
+using Microsoft.EntityFrameworkCore;
+
+namespace Lanvolio.Users.Application.Requests.Users
+{
+    public partial class RefreshTokenCommand : ICommand<UserAccessToken>
+    {
+        public string RefreshToken {  get; set; } = null !;
+        public partial class Handler : ICommandHandler<RefreshTokenCommand, UserAccessToken>
+        {
+            public async Task<Utility.DTO.Results.IResult<UserAccessToken>> Handle(RefreshTokenCommand request, CancellationToken cancellationToken)
+            {
+                var token = await db.UserTokens
+                    .Include(p => p.User)
+                    .FirstOrDefaultAsync(p => p.RefreshToken == request.RefreshToken);
+                if (token != null)
+                {
+                    var refreshedToken = await userService.RefreshToken(token.User, request.RefreshToken);
+                    return Success(refreshedToken.Data);
+                }
+                return Failure<UserAccessToken>(Constants.Validation.Token.INVALID_TOKEN);
+            }
+        }
+    }
+}
