@@ -6,10 +6,7 @@
  */
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Locations.Models.Entities;
-using Lanvolio.Models.Events.Entities;
-using Lanvolio.Models.Payments.Entities;
 using Lanvolio.Payments.Models.Entities;
-using Lanvolio.Users.Entities;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.Extensions;
 using Microsoft.EntityFrameworkCore;

@@ -37,6 +37,7 @@ public class AddCountryCommand : ICommand<CountryDto>
             // Map to DTO
             var dto = new CountryDto
             {
+                Id = country.Id,
                 Name = country.Name,
                 
             };

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Lanvolio.Locations.Models.DTO;
+using Lanvolio.Locations.Models.Queries;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 
@@ -13,11 +14,11 @@ namespace Lanvolio.Locations.Application.Requests.Countries
 
         public bool IncludeStates { get; set; }
 
-        public class Handler : IQueryHandler<GetCountriesQuery, List<CountryDto>>
+        public class Handler(ILocationQueryService queryService) : IQueryHandler<GetCountriesQuery, List<CountryDto>>
         {
             public async Task<IResult<List<CountryDto>>> Handle(GetCountriesQuery request, CancellationToken cancellationToken)
             {
-                return Result.Success(new List<CountryDto>());
+                return Result.Success(await queryService.GetCountries(request.Name, request.IncludeStates));
             }
         }
     }

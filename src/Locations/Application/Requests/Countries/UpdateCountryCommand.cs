@@ -2,6 +2,8 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Lanvolio.Locations.Models.Entities;
+using Lanvolio.Utility;
+using Microsoft.Extensions.Options;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 

@@ -36,6 +36,7 @@ public class AddLgaCommand : ICommand<LgaDto>
             // Map to DTO
             var dto = new LgaDto
             {
+                Id = lga.Id,
                 Name = lga.Name,              
                
 

@@ -21,13 +21,14 @@ public class GetLgaQuery : IQuery<List<LgaDto>>
     {
         public override async Task<IResult<List<LgaDto>>> Handle(GetLgaQuery request, CancellationToken cancellationToken)
         {
-            var filter = new Func<Lga, bool>(x =>
+            var filter = (System.Linq.Expressions.Expression<Func<Lga, bool>>)(x =>
             (request.StateId == null || x.StateId == request.StateId)
             );
 
             var lgas = await repository.GetAllAsync(filter)
                 .Select(x => new LgaDto
                 {
+                    Id = x.Id,
                     Name = x.Name,
                     
                 })

@@ -35,6 +35,7 @@ public class AddStateCommand : ICommand<StateDto>
             // Map to DTO
             var dto = new StateDto
             {
+                Id = state.Id,
                 Name = state.Name
 
             };

@@ -21,13 +21,14 @@ public class GetStatesQuery : IQuery<List<StateDto>>
         public async Task<IResult<List<StateDto>>> Handle(GetStatesQuery request, CancellationToken cancellationToken)
         {
 
-            var filter = new Func<State, bool>(x =>
+            var filter = (System.Linq.Expressions.Expression<Func<State, bool>>)(x =>
             (request.CountryId == null || x.CountryId == request.CountryId)
             );
 
             var states = await repository.GetAllAsync(filter)
             .Select(x => new StateDto
             {
+                Id = x.Id,
                 Name = x.Name,   
             }).ToListAsync();
 

@@ -1,0 +1,9 @@
+/*
+ * Stored EventCentreApproval row.
+ */
+namespace Lanvolio.Events.Models.Entities;
+
+public class EventCentreApproval
+{
+    public Guid Id { get; set; }
+}

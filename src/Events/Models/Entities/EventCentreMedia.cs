@@ -1,0 +1,9 @@
+/*
+ * Stored EventCentreMedia row.
+ */
+namespace Lanvolio.Events.Models.Entities;
+
+public class EventCentreMedia
+{
+    public Guid Id { get; set; }
+}

@@ -1,0 +1,9 @@
+/*
+ * Stored Crew row.
+ */
+namespace Lanvolio.Users.Models.Entities;
+
+public class Crew
+{
+    public Guid Id { get; set; }
+}

@@ -1,0 +1,54 @@
+/*
+ * The program under test on a database of its own, and the calls a client makes: POST /api/{name}
+ * with a JSON body or a multipart form, optionally signed in with a bearer token.
+ */
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Lanvolio;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Lanvolio.Tests;
+
+public class Api : WebApplicationFactory<Program>
+{
+    public Api()
+    {
+        using var scope = Services.CreateScope();
+        var db = scope.ServiceProvider.GetRequiredService<MainDbContext>().Database;
+        db.EnsureDeleted();
+        db.EnsureCreated();
+    }
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder) =>
+        builder.UseSetting("ConnectionStrings:Default", "Host=localhost;Port=5432;Username=postgres;Database=lanvolio_tests");
+
+    public async Task<JsonElement> Post(string name, object body, string token = null)
+    {
+        var message = new HttpRequestMessage(HttpMethod.Post, $"/api/{name}") { Content = JsonContent.Create(body) };
+        return await Send(message, token);
+    }
+
+    public async Task<JsonElement> PostForm(string name, MultipartFormDataContent form, string token = null) =>
+        await Send(new HttpRequestMessage(HttpMethod.Post, $"/api/{name}") { Content = form }, token);
+
+    private async Task<JsonElement> Send(HttpRequestMessage message, string token)
+    {
+        if (token != null) message.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        var response = await CreateClient().SendAsync(message);
+        return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
+    }
+}
+
+[CollectionDefinition("api")]
+public class ApiCollection : ICollectionFixture<Api>;
+
+public static class JsonElementExtensions
+{
+    public static bool Succeeded(this JsonElement result) => result.GetProperty("succeeded").GetBoolean();
+    public static int Status(this JsonElement result) => result.GetProperty("statusCode").GetInt32();
+    public static JsonElement Data(this JsonElement result) => result.GetProperty("data");
+    public static string Id(this JsonElement result) => result.Data().GetProperty("id").GetString();
+}
