@@ -27,7 +27,7 @@ public class LocationQueryService(MainDbContext context) : ILocationQueryService
 {
     public Task<List<CityDto>> GetCities(Guid? stateId, Guid? lgaId) =>
         context.Cities.Where(c => (stateId == null || c.StateId == stateId) && (lgaId == null || c.LocalGovernmentId == lgaId))
-            .Select(c => new CityDto { Id = c.Id, Name = c.Name, StateId = c.StateId, LgaId = c.LocalGovernmentId })
+            .Select(c => c.ToDto())
             .ToListAsync();
 
     public Task<List<CountryDto>> GetCountries(string name, bool includeStates) =>
