@@ -12,7 +12,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace Lanvolio;
 
-public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher publisher) : DbContext(options), ILanvolioContext
+public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher publisher) : DbContext(options), Users.Data.IApplicationDbContext
 {
     public DbSet<CrewMember> CrewMembers { get; set; }
     public DbSet<Crew> Crews { get; set; }

@@ -17,6 +17,7 @@ using Lanvolio.Utility;
 using Lanvolio.Utility.Exceptions;
 using HandlerBase = Lanvolio.Utility.Requests.HandlerBase;
 using Lanvolio.Utility.Services;
+using Lanvolio.Users.Extensions;
 using MediatR;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.Builder;
@@ -31,11 +32,14 @@ using Microsoft.IdentityModel.Tokens;
 using Result = Lanvolio.Utility.DTO.Results.Result;
 using Results = Microsoft.AspNetCore.Http.Results;
 
+// The handlers write local DateTime.Now values, which the timestamp columns store as given.
+AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
 var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
 var services = builder.Services;
 var config = builder.Configuration;
 
 services.AddApplication(config);
+services.AddUsers();
 services.AddDbContext<MainDbContext>(o => o.UseNpgsql(config.GetConnectionString("Default")));
 services.AddScoped<ILanvolioContext>(p => p.GetRequiredService<MainDbContext>());
 services.AddScoped(typeof(IUnitOfWork<>), typeof(UnitOfWork<>));

@@ -6,6 +6,10 @@
 using Lanvolio.Application.Repository;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Services;
+using AutoMapper;
+using Lanvolio.Users.Data;
+using Lanvolio.Users.Models.Entities;
+using Lanvolio.Users.Services;
 using MediatR;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -33,6 +37,17 @@ public abstract class HandlerBase
     protected ICurrentUserProvider User => CurrentUser;
     protected UserIdentity UserIdentity => CurrentUser.GetIdentity();
     protected IPublisher Messenger => Resolve<IPublisher>();
+
+    protected IApplicationDbContext db => Resolve<IApplicationDbContext>();
+    protected IUserService userService => Resolve<IUserService>();
+    protected IMapper mapper => Resolve<IMapper>();
+    protected User user => db.Users.Find(CurrentUser.GetUserId());
+
+    protected static IResult Success() => Result.Success();
+    protected static Result<T> Success<T>(T data, string message = null) => Result.Success(data, message);
+    protected static IResult Failure(string message = null) => Result.Failed(message);
+    protected static Result<T> Failure<T>(string message) => Result.Failed<T>(message);
+    protected Task PublishNotification(INotification notification) => Messenger.Publish(notification);
 
     protected static T Resolve<T>() where T : notnull => Services.Value!.GetRequiredService<T>();
 }

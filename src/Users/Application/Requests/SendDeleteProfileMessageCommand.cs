@@ -24,6 +24,9 @@ public class SendDeleteProfileMessageCommand : Utility.Requests.Command {
       if (user is null) 
         return Results.NotFound($"We couldn't find user with id {request.UserId}");
 
+      await SendDeleteProfileNotificationViaEmail(user);
+      await SendDeleteProfileNotificationViaSMS(user);
+
       // The save count is not read; Accepted is returned whenever the user exists.
       var deleteMessageSent = await Context.SaveChangesAsync(cancellationToken);
 

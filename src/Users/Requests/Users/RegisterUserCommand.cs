@@ -54,22 +54,23 @@ public class RegisterUserCommandHandler(
             throw new ConflictException(Errors.Messages.ExistingPhoneNo);
         }
 
-        var user = User.Create(request.Email, request.FirstName, request.LastName, request.Email,
+        var user = Models.Entities.User.Create(request.Email, request.FirstName, request.LastName, request.Email,
             request.PhoneNo);
 
         user.ConfirmationCode = authenticationService.GenerateConfirmationCode();
         
-        user = authenticationService.SeedUserPasswordHas(user);
+        user = authenticationService.SeedUserPasswordHas(user, request.Password);
         
         user.ProfileCompleteness = authenticationService.IsProfileCompleted(user);
 
         db.Users.Add(user);
 
-        mediator.Publish(new UserRegisteredEvent(user));
-
         cacheInvalidationService.ClearCache(new CacheEntityName(LanvolioEntityNames.Users));
 
-        return await db.SaveChangesAsync(cancellationToken) > 0
+        var saved = await db.SaveChangesAsync(cancellationToken) > 0;
+        await mediator.Publish(new UserRegisteredEvent(user), cancellationToken);
+
+        return saved
             ? Result<Guid>.Success(user.Id)
             : Result<Guid>.Failure(Errors.Messages.ProblemSavingToDatabase);
     }

@@ -1,7 +1,7 @@
 using Lanvolio.Users.Models.Entities;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
-using System.ComponentModel.DataAnnotations;
+using Lanvolio.Utility.Requests;
 
 namespace Lanvolio.Users.Application.Requests.Users
 {
@@ -23,6 +23,7 @@ namespace Lanvolio.Users.Application.Requests.Users
                         user.EmailConfirmedAt = DateTime.Now;
                         db.UserRegistrationConfirmationCodes.Remove(confirmationCode);
                         await db.SaveChangesAsync(cancellationToken);
+                        await PublishNotification(new UserRegistrationConfirmedEvent { UserId = user.Id, UserName = user.UserName, FirstName = user.FirstName, LastName = user.LastName, Email = user.Email, PhoneNo = user.PhoneNo });
                         return Success();
                     }
                 }

@@ -1,5 +1,4 @@
-using Lanvolio.Users.Database;
-using Lanvolio.Users.Models.DTO;
+using Lanvolio.Utility.Requests;
 using Lanvolio.Users.Models.Entities;
 using MediatR;
 using Microsoft.Extensions.Configuration;

@@ -1,4 +1,4 @@
-using Lanvolio.Models.Users.DTO;
+using Lanvolio.Utility.Requests;
 using Lanvolio.Users.Events;
 using Lanvolio.Users.Models.DTO;
 using Lanvolio.Users.Models.Entities;
@@ -9,7 +9,7 @@ namespace Lanvolio.Users.Application.Requests.Users
 {
     public class FollowUserCommand : Command<FollowUserResponseDto>
     {
-        public Guid UserId { get; }
+        public Guid UserId { get; set; }
         public class Handler : CommandHandler<FollowUserCommand, FollowUserResponseDto>
         {
             public override async Task<Utility.DTO.Results.IResult<FollowUserResponseDto>> Handle(FollowUserCommand request, CancellationToken cancellationToken)

@@ -6,7 +6,7 @@ using MediatR;
 namespace Lanvolio.Users.Application.Requests.Users;
 public partial class GetUserProfileQuery : IRequest<Result<UserProfileDto>>
 {
-    public Guid UserId { get; }
+    public Guid UserId { get; set; }
 
     public partial class Handler : IRequestHandler<GetUserProfileQuery, Result<UserProfileDto>>
     {

@@ -1,7 +1,7 @@
 using FluentValidation;
 using Lanvolio.Utility;
 using Lanvolio.Utility.Requests;
-using Lanvolio.Users.Database;
+using Lanvolio.Users.Models.DTO;
 using Lanvolio.Users.Models.Entities;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
@@ -10,14 +10,14 @@ using System.Dynamic;
 
 namespace Lanvolio.Users.Application.Requests.Users
 {
-    public partial class LoginCommand : ICommand<User>
+    public partial class LoginCommand : ICommand<AuthResponse>
     {
         public string UserName { get; set; }
         public string Password { get; set; }
         public bool RememberMe { get; set; }
-        public partial class Handler : ICommandHandler<LoginCommand, User>
+        public partial class Handler : ICommandHandler<LoginCommand, AuthResponse>
         {
-            public async Task<Utility.DTO.Results.IResult<User>> Handle(LoginCommand request, CancellationToken cancellationToken)
+            public async Task<Utility.DTO.Results.IResult<AuthResponse>> Handle(LoginCommand request, CancellationToken cancellationToken)
             {
                 var user = await userService.Signin(
                     request.UserName,

@@ -7,12 +7,12 @@ using Microsoft.EntityFrameworkCore;
 
 namespace Lanvolio.Users.Application.Requests.Users
 {
-    public partial class RefreshTokenCommand : ICommand<UserAccessToken>
+    public partial class RefreshTokenCommand : ICommand<AuthResponse>
     {
         public string RefreshToken {  get; set; } = null !;
-        public partial class Handler : ICommandHandler<RefreshTokenCommand, UserAccessToken>
+        public partial class Handler : ICommandHandler<RefreshTokenCommand, AuthResponse>
         {
-            public async Task<Utility.DTO.Results.IResult<UserAccessToken>> Handle(RefreshTokenCommand request, CancellationToken cancellationToken)
+            public async Task<Utility.DTO.Results.IResult<AuthResponse>> Handle(RefreshTokenCommand request, CancellationToken cancellationToken)
             {
                 var token = await db.UserTokens
                     .Include(p => p.User)
@@ -22,7 +22,7 @@ namespace Lanvolio.Users.Application.Requests.Users
                     var refreshedToken = await userService.RefreshToken(token.User, request.RefreshToken);
                     return Success(refreshedToken.Data);
                 }
-                return Failure<UserAccessToken>(Constants.Validation.Token.INVALID_TOKEN);
+                return Failure<AuthResponse>(Constants.Validation.Token.INVALID_TOKEN);
             }
         }
     }

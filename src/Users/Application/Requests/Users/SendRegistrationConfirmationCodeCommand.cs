@@ -43,7 +43,7 @@ public partial class SendRegistrationConfirmationCodeCommand : Command
 
         async Task INotificationHandler<UserRegisteredEvent>.Handle(UserRegisteredEvent notification, CancellationToken cancellationToken)
         {
-            await Handle(new SendRegistrationConfirmationCodeCommand { UserId = notification.Command.Id }, cancellationToken);
+            await Handle(new SendRegistrationConfirmationCodeCommand { UserId = notification.User.Id }, cancellationToken);
         }
     }
 }

@@ -1,0 +1,19 @@
+/*
+ * The Users module's repositories over the one database context.
+ */
+using Lanvolio.Users.Application.Contracts.Repository.Users;
+using Lanvolio.Users.Data;
+
+namespace Lanvolio.Users.Application.Contracts.Repository.Util;
+
+public interface IUnitOfWork
+{
+    IUserRepository UserRepository { get; }
+    Task<int> SaveChangesAsync();
+}
+
+public class UnitOfWork(IApplicationDbContext db, IUserRepository userRepository) : IUnitOfWork
+{
+    public IUserRepository UserRepository => userRepository;
+    public Task<int> SaveChangesAsync() => db.SaveChangesAsync(default);
+}

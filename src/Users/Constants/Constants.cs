@@ -1,0 +1,42 @@
+/*
+ * Messages and names used by the Users handlers.
+ */
+namespace Lanvolio.Users.Constants;
+
+public enum EmailTemplate { SendUserOnRegister, SendConfirmationCode }
+
+public static class Errors
+{
+    public static class Messages
+    {
+        public const string ExistingEmail = "A user with this email already exists";
+        public const string ExistingPhoneNo = "A user with this phone number already exists";
+        public const string ProblemSavingToDatabase = "There was a problem saving to the database";
+        public const string AuthenticationFailed = "Invalid username or password";
+    }
+}
+
+public static class Notifcations
+{
+    public static class Types
+    {
+        public const string FOLLOWING = "Following";
+    }
+}
+
+public static class Users
+{
+    public static class Following
+    {
+        public const string FOLLOWED = "User followed";
+        public const string FOLLOW_FAILED = "Could not follow user";
+    }
+}
+
+public static class Validation
+{
+    public static class Token
+    {
+        public const string INVALID_TOKEN = "Invalid token";
+    }
+}
