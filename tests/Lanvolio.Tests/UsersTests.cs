@@ -16,9 +16,11 @@ public class UsersTests(Api api)
     private async Task<string> Register(string email) =>
         (await api.Post("RegisterUserCommand", new { firstName = "Ada", lastName = "Obi", password = Password, confirmPassword = Password, email, phoneNo = email })).Data().GetString();
 
+    private static IEnumerable<string> Outbox() =>
+        Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "outbox")).Order().Select(File.ReadAllText);
+
     private static string EmailedCode(string email) =>
-        Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "outbox")).Order().Select(File.ReadAllText)
-            .Where(m => m.StartsWith($"To: {email}\n")).Select(m => Regex.Match(m, @"code is (\d+)")).Last(m => m.Success).Groups[1].Value;
+        Outbox().Where(m => m.StartsWith($"To: {email}\n")).Select(m => Regex.Match(m, @"code is (\d+)")).Last(m => m.Success).Groups[1].Value;
 
     private async Task<JsonElement> Login(string email, string password = Password) =>
         await api.Post("LoginCommand", new { userName = email, password });
@@ -73,8 +75,7 @@ public class UsersTests(Api api)
         Assert.Equal(1, (await api.Post("GetUserProfileQuery", new { userId = other })).Data().GetProperty("followers").GetInt32());
 
         Assert.Equal(202, (await api.Post("SendDeleteProfileMessageCommand", new { userId = other }, token)).Status());
-        Assert.Contains(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "outbox")).Select(File.ReadAllText),
-            m => m.StartsWith("To: followed@x.com\nSubject: Your profile is being deleted"));
+        Assert.Contains(Outbox(), m => m.StartsWith("To: followed@x.com\nSubject: Your profile is being deleted"));
 
         Assert.True((await api.Post("DeleteProfileCommand", new { userId = other }, token)).Succeeded());
         Assert.Equal(JsonValueKind.Null, (await api.Post("GetUserProfileQuery", new { userId = other })).Data().ValueKind);
