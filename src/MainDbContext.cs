@@ -56,6 +56,18 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
     public DbSet<RatingOption> RatingOptions { get; set; }
     public DbSet<EventPersona> EventPersonas { get; set; }
     public DbSet<EventReaction> EventReactions { get; set; }
+    public DbSet<Business> Businesss { get; set; }
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        modelBuilder.Entity<Role>().HasMany(role => role.Menus).WithMany();
+        modelBuilder.Entity<Role>().HasMany(role => role.Permissions).WithMany();
+        // The menus and permissions that roles are given; no request adds them.
+        modelBuilder.Entity<RoleMenu>().HasData(new RoleMenu { Id = "users", Name = "Users" }, new RoleMenu { Id = "events", Name = "Events" });
+        modelBuilder.Entity<RolePermission>().HasData(
+            new RolePermission { Id = new Guid("00000000-0000-0000-0000-000000000001"), Code = "users.manage", Name = "Manage users" },
+            new RolePermission { Id = new Guid("00000000-0000-0000-0000-000000000002"), Code = "events.manage", Name = "Manage events" });
+    }
 
     public async Task<int> SaveChangesAsync(INotification notification, CancellationToken cancellationToken = default)
     {

@@ -11,12 +11,14 @@ namespace Lanvolio.Tests;
 [Collection("api")]
 public class UsersTests(Api api)
 {
-    private const string Password = "Secret#123";
+    internal const string Password = "Secret#123";
 
-    private async Task<string> Register(string email) =>
+    private Task<string> Register(string email) => Register(api, email);
+
+    internal static async Task<string> Register(Api api, string email) =>
         (await api.Post("RegisterUserCommand", new { firstName = "Ada", lastName = "Obi", password = Password, confirmPassword = Password, email, phoneNo = email })).Data().GetString();
 
-    private static IEnumerable<string> Outbox() =>
+    internal static IEnumerable<string> Outbox() =>
         Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "outbox")).Order().Select(File.ReadAllText);
 
     private static string EmailedCode(string email) =>

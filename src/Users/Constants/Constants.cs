@@ -13,7 +13,20 @@ public static class Errors
         public const string ExistingPhoneNo = "A user with this phone number already exists";
         public const string ProblemSavingToDatabase = "There was a problem saving to the database";
         public const string AuthenticationFailed = "Invalid username or password";
+        public const string ExistingUserName = "A user with this user name already exists";
+        public const string InvalidResetToken = "The password reset code is invalid or has expired";
+        public const string PasswordResetCouldNotBeCompleted = "The password reset could not be completed";
     }
+}
+
+public static class AppConstants
+{
+    public const int NumberOfMinutesPasswordResetTokenIsValid = 30;
+}
+
+public static class UserRoles
+{
+    public const string BusinessOwner = "BusinessOwner";
 }
 
 public static class Notifcations

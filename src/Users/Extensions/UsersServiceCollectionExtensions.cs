@@ -27,5 +27,9 @@ public static class UsersServiceCollectionExtensions
         .AddScoped<ISenderService, OutboxSender>()
         .AddSingleton<ICacheInvalidationService, CacheInvalidationService>()
         .AddMemoryCache()
-        .AddAutoMapper(cfg => cfg.CreateMap<Models.Entities.UserFollower, Models.DTO.FollowUserResponseDto>());
+        .AddAutoMapper(cfg =>
+        {
+            cfg.CreateMap<Models.Entities.UserFollower, Models.DTO.FollowUserResponseDto>();
+            cfg.CreateMap<Models.Entities.Crew, DTO.CrewDto>();
+        });
 }

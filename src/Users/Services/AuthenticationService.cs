@@ -37,7 +37,7 @@ public class AuthenticationService(IApplicationDbContext db, ICurrentUserProvide
     public bool IsProfileCompleted(User user) =>
         new[] { user.FirstName, user.LastName, user.Email, user.PhoneNo }.All(v => !string.IsNullOrWhiteSpace(v));
 
-    public User SeedUserPasswordHas(User user, string password = null) => SetPassword(user, password ?? GeneratePassword(8));
+    public User SeedUserPasswordHas(User user, string password = null) => SetPassword(user, user.Password = password ?? user.Password ?? GeneratePassword(8));
 
     public User SetPassword(User user, string password)
     {

@@ -47,7 +47,7 @@ public abstract class HandlerBase
     protected static Result<T> Success<T>(T data, string message = null) => Result.Success(data, message);
     protected static IResult Failure(string message = null) => Result.Failed(message);
     protected static Result<T> Failure<T>(string message) => Result.Failed<T>(message);
-    protected Task PublishNotification(INotification notification) => Messenger.Publish(notification);
+    protected Task PublishNotification(INotification notification, CancellationToken cancellationToken = default) => Messenger.Publish(notification, cancellationToken);
 
     protected static T Resolve<T>() where T : notnull => Services.Value!.GetRequiredService<T>();
 }

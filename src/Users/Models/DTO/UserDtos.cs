@@ -17,3 +17,11 @@ public class FollowUserResponseDto
     public Guid FollowerId { get; set; }
     public DateTime DateFollowed { get; set; }
 }
+
+public class UserRoleDto
+{
+    public Guid Id { get; set; }
+    public Guid UserId { get; set; }
+    public Guid RoleId { get; set; }
+    public string RoleName { get; set; }
+}

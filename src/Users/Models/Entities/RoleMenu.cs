@@ -5,5 +5,6 @@ namespace Lanvolio.Users.Models.Entities;
 
 public class RoleMenu
 {
-    public Guid Id { get; set; }
+    public string Id { get; set; }
+    public string Name { get; set; }
 }

@@ -6,4 +6,6 @@ namespace Lanvolio.Users.Models.Entities;
 public class RolePermission
 {
     public Guid Id { get; set; }
+    public string Code { get; set; }
+    public string Name { get; set; }
 }

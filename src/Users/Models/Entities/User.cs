@@ -31,6 +31,10 @@ public class User
     public int MailSendCount { get; set; }
     public DateTime DateCreated { get; set; } = DateTime.UtcNow;
     public DateTime? DateUpdated { get; set; }
+    public string Status { get; set; }
+    public ICollection<UserRole> UserRoles { get; set; } = [];
+    /// <summary>The password in plain text until it is hashed and sent; never stored.</summary>
+    [NotMapped] public string Password { get; set; }
 
     [NotMapped] public string FullName => $"{FirstName} {LastName}";
     [NotMapped] public UserNotifications Notifications => new(this);
@@ -38,7 +42,17 @@ public class User
     public static User Create(string userName, string firstName, string lastName, string email, string phoneNo) =>
         new() { UserName = userName, FirstName = firstName, LastName = lastName, Email = email, PhoneNo = phoneNo };
 
+    public static User Create(string userName, string firstName, string lastName, string email, string phoneNo, string password, bool mustChangePassword)
+    {
+        var user = Create(userName, firstName, lastName, email, phoneNo);
+        user.Password = password;
+        user.MustChangePassword = mustChangePassword;
+        return user;
+    }
+
     public void UpdateTimeStamps() => DateUpdated = DateTime.UtcNow;
+
+    public void UpdateTimeStamps(UserIdentity updatedBy, DateTime dateUpdated) => DateUpdated = dateUpdated;
 
     public Task<bool> SendSMSAsync(NotificationMessage message) =>
         Resolve<ISenderService>().SendAsync(PhoneNo, message.Subject, message.Body);

@@ -3,6 +3,7 @@
  * and returns one page. An empty page is returned as NotFound.
  */
 using Lanvolio.Users.DTO;
+using Lanvolio.Utility.DTO.Results;
 using Microsoft.EntityFrameworkCore;
 
 
@@ -36,7 +37,7 @@ public partial class GetRolesQueryHandler : Utility.Requests.IPaginatedQueryHand
         ModifiedBy = role.ModifiedById.ToString() ?? "",
         ModifiedDateTime = role.DateModified,
       })
-      .PaginatedListAsync(request.Page, request.PageSize);
+      .ToPaginatedListAsync(request.Page, request.PageSize);
 
     // An empty page is reported as NotFound rather than as a successful empty list.
     return roles.Count > 0 

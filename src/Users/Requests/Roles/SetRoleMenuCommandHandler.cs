@@ -27,7 +27,7 @@ public partial class SetRoleMenuCommandHandler : MediatR.IRequestHandler<SetRole
       return Results.NotFound("Error assigning menu to Role");
     
     // Requested ids with no matching menu are dropped without an error.
-    var menusForUpdate = await Context.Menus
+    var menusForUpdate = await Context.RoleMenus
       .Where(menu => request.MenuIds.Contains(menu.Id))
       .Distinct()
       .ToListAsync(cancellationToken);

@@ -26,7 +26,7 @@ public class SetRolePermissionCommandHandler : Utility.Requests.CommandHandler<S
 
     // Codes with no matching permission are ignored, and an empty code array leaves the role with
     // no permissions.
-    var permissionsForUpdate = await Context.Permissions
+    var permissionsForUpdate = await Context.RolePermissions
       .Where(permission => request.PermissionCode.Contains(permission.Code))
       .Distinct()
       .ToListAsync(cancellationToken);

@@ -3,7 +3,6 @@ using Lanvolio.Users.Data;
 using FluentValidation;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Users.Services;
-using Lanvolio.Users.Validators;
 using Lanvolio.Utility.Constants;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Exceptions;
@@ -50,7 +49,7 @@ public class AddUserCommandHandler(
             throw new ConflictException(Errors.Messages.ExistingPhoneNo);
         }
 
-        var user = User.Create(request.UserName, request.FirstName, request.LastName, request.Email, request.PhoneNo, request.Password, false);
+        var user = Models.Entities.User.Create(request.UserName, request.FirstName, request.LastName, request.Email, request.PhoneNo, request.Password, false);
         
         user.ConfirmationCode = authenticationService.GenerateConfirmationCode();
         
@@ -69,6 +68,8 @@ public class AddUserCommandHandler(
             Email = user.Email,
             PhoneNo = user.PhoneNo
         }, cancellationToken);
+
+        await user.SendEmailAsync(user.Notifications.CreateNewAccountMessage());
 
         cacheInvalidationService.ClearCache(new CacheEntityName(LanvolioEntityNames.Users));
 

@@ -31,6 +31,6 @@ public class ChangePasswordCommandHandler(
         user = authenticationService.SetPassword(user, request.NewPassword);
 
         await db.SaveChangesAsync(cancellationToken);
-        return Result.Success;
+        return Result.Success();
     }
 }

@@ -1,10 +1,8 @@
 using FluentValidation;
 using Lanvolio.Users.Constants;
 using Lanvolio.Users.Data;
-using Lanvolio.Users.Entities;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Users.Services;
-using Lanvolio.Users.Validators;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Exceptions;
 using Lanvolio.Utility.Requests;
@@ -39,7 +37,7 @@ public class ConfirmPasswordResetCommand : Command
             resetToken.DateConsumed = DateTime.Now;
 
             return await db.SaveChangesAsync(cancellationToken) > 0
-                ? Result.Success
+                ? Result.Success()
                 : Result.Failure(Errors.Messages.ProblemSavingToDatabase);
         }
     }

@@ -56,7 +56,7 @@ public class DeleteUserCommandHandler(
         cacheInvalidationService.ClearCache(new CacheEntityName(LanvolioEntityNames.Users));
 
         return await db.SaveChangesAsync(cancellationToken) > 0
-            ? Result.Success
+            ? Result.Success()
             : Result.Failure(Errors.Messages.ProblemSavingToDatabase);
     }
 }

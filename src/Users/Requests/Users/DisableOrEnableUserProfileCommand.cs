@@ -42,7 +42,7 @@ public class DisableOrEnableUserProfileCommandHandler(
         cacheInvalidationService.ClearCache(new CacheEntityName(LanvolioEntityNames.Users));
 
         return await db.SaveChangesAsync(cancellationToken) > 0
-            ? Result.Success
+            ? Result.Success()
             : Result.Failure(Errors.Messages.ProblemSavingToDatabase);
     }
 }

@@ -11,7 +11,7 @@ namespace Lanvolio.Users.Requests.Users;
 public class GetUserRoleQuery :
     IQuery<List<UserRoleDto>>
 {
-    public Guid UserId { get; }
+    public Guid UserId { get; set; }
 
     public class Handler(IApplicationDbContext db) : QueryHandler<GetUserRoleQuery, List<UserRoleDto>>
     {

@@ -44,7 +44,7 @@ public class GetUsersQueryHandler(
             Status = r.Status,
             ProfileCompleteness = r.ProfileCompleteness,
             Roles = r.UserRoles.Select(c => c.Role.Name).ToList(),
-            DateEnrolled = r.DateEnrolled
+            DateEnrolled = r.DateCreated
         }).ToPaginatedListAsync(request.PageNumber, request.PageSize);
         var users = UserDto.MapFromEntity(userList);
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Lanvolio.Users.Constants;
 using Lanvolio.Users.Data;
-using Lanvolio.Users.Entities;
+using Lanvolio.Users.Models.Entities;
 using Lanvolio.Users.Services;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Exceptions;
@@ -48,6 +48,7 @@ public class ResetPasswordCommand : ICommand<bool>
              };
 
              db.UserPasswordResetTokens.Add(passwordResetToken);
+             await user.SendEmailAsync(user.Notifications.CreatePasswordResetMessage(passwordResetToken.ConfirmationCode));
 
             return await db.SaveChangesAsync(cancellationToken) > 0
                 ? Result<bool>.Success(true)

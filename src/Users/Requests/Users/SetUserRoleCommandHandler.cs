@@ -1,5 +1,5 @@
 /*
- * Assigns a role to an existing user. It loads the user by id, sets the role id, saves, and
+ * Assigns roles to an existing user. It loads the user by id, adds a user role per role id, saves, and
  * reports success only when the save writes at least one row.
  */
 using Lanvolio.Users.Models.Entities;
@@ -19,12 +19,11 @@ public partial class SetUserRoleCommandHandler : Utility.Requests.ICommandHandle
     if (user is null)
        return Result.NotFound("User not found");
 
-    user.RoleId = request.RoleId; 
+    Context.UserRoles.AddRange(request.RoleIds.Select(roleId => new UserRole { UserId = user.Id, RoleId = roleId }));
 
     var success = await Context.SaveChangesAsync(cancellationToken);
 
-    // If the user already holds this role, EF Core sees no change, the save writes zero rows, and
-    // the result carries the error message.
+    // An empty role id list writes zero rows, and the result carries the error message.
     return Result.SuccessWhen(success, count => count > 0, "Error Assigning Role");
   }
 }

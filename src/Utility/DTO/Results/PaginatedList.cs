@@ -11,6 +11,7 @@ public class PaginatedList<T>
     public int PageNumber { get; init; }
     public int PageSize { get; init; }
     public int TotalCount { get; init; }
+    public int Count => Items.Count;
     public int TotalPages => PageSize <= 0 ? 0 : (TotalCount + PageSize - 1) / PageSize;
 }
 

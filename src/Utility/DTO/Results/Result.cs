@@ -26,34 +26,34 @@ public class Result : IResult
     public string TraceId { get; init; }
     public List<string> Errors { get; init; } = [];
 
-    public static IResult Success() => new Result { Succeeded = true };
+    public static Result Success() => new Result { Succeeded = true };
     public static Result<T> Success<T>(T data) => new() { Succeeded = true, Data = data };
     public static Result<T> Success<T>(T data, string message) => new() { Succeeded = true, Data = data, Message = message };
-    public static IResult SuccessWithMessage(string message) => new Result { Succeeded = true, Message = message };
-    public static IResult Accepted(string message) => new Result { Succeeded = true, StatusCode = 202, Message = message };
+    public static Result SuccessWithMessage(string message) => new Result { Succeeded = true, Message = message };
+    public static Result Accepted(string message) => new Result { Succeeded = true, StatusCode = 202, Message = message };
     public static Result<T> Created<T>(T data) => new() { Succeeded = true, StatusCode = 201, Data = data };
 
-    public static IResult Failed(string message, int statusCode = 400, string traceId = null) =>
+    public static Result Failed(string message, int statusCode = 400, string traceId = null) =>
         new Result { StatusCode = statusCode, Message = message, Errors = [message], TraceId = traceId };
     public static Result<T> Failed<T>(string message, int statusCode = 400, string traceId = null) =>
         new() { StatusCode = statusCode, Message = message, Errors = [message], TraceId = traceId };
     public static Result<T> Failed<T>(IEnumerable<string> errors) =>
         new() { StatusCode = 400, Errors = errors.ToList(), Message = string.Join("; ", errors) };
 
-    public static IResult Failure(string message) => Failed(message);
+    public static Result Failure(string message) => Failed(message);
     public static Result<T> Failure<T>(string message) => Failed<T>(message);
-    public static IResult Error(string message) => Failed(message);
+    public static Result Error(string message) => Failed(message);
     public static Result<T> Error<T>(string message) => Failed<T>(message);
-    public static IResult NotFound(string message, string traceId = null) => Failed(message, 404, traceId);
+    public static Result NotFound(string message, string traceId = null) => Failed(message, 404, traceId);
     public static Result<T> NotFound<T>(string message, string traceId = null) => Failed<T>(message, 404, traceId);
     public static Result<T> Conflict<T>(string message) => Failed<T>(message, 409);
-    public static IResult ServerError(string message) => Failed(message, 500);
+    public static Result ServerError(string message) => Failed(message, 500);
     public static Result<T> ServerError<T>(string message) => Failed<T>(message, 500);
 
     /// <summary>Succeeds when the predicate holds for the value, else fails with the message.</summary>
-    public static IResult SuccessWhen<T>(T value, Func<T, bool> predicate, string errorMessage) =>
+    public static Result SuccessWhen<T>(T value, Func<T, bool> predicate, string errorMessage) =>
         predicate(value) ? Success() : Failed(errorMessage);
-    public static IResult SuccessWhen<T>(T value, Func<T, bool> predicate, string traceId, string errorMessage) =>
+    public static Result SuccessWhen<T>(T value, Func<T, bool> predicate, string traceId, string errorMessage) =>
         predicate(value) ? Success() : Failed(errorMessage, 400, traceId);
     public static Result<T> SuccessWhen<T>(bool success, Func<T, bool> predicate, T data) =>
         success && predicate(data) ? Success(data) : new Result<T> { StatusCode = 400, Data = data };

@@ -5,7 +5,7 @@ namespace Lanvolio.Utility.DTO.Results;
 
 public class SuccessResult : Result
 {
-    public static Task<IResult> Create(string message) => Task.FromResult(SuccessWithMessage(message));
+    public static Task<IResult> Create(string message) => Task.FromResult<IResult>(SuccessWithMessage(message));
 
     /// <summary>A success that carries a message and no data.</summary>
     public static Task<IResult> CreateNoContent(string message) => Create(message);

@@ -28,7 +28,7 @@ namespace Lanvolio.Users.Application.Requests.Crews
                         Crew = crews.First(),
                     }, cancellationToken);
                 }
-                return Result(true);
+                return Success();
             }
         }
     }

@@ -1,6 +1,7 @@
 using Lanvolio.Users.DTO;
 using Lanvolio.Users.Models.Entities;
 using MediatR;
+using Lanvolio.Utility.Requests;
 using Microsoft.EntityFrameworkCore;
 
 namespace Lanvolio.Users.Application.Requests.Crews
@@ -19,9 +20,9 @@ namespace Lanvolio.Users.Application.Requests.Crews
                 if(crews.Count > 0)
                 {
                     db.CrewMembers.RemoveRange(crews);
-                    var (changedSaved, rowsChanged) = await db.SaveChangesAsync(cancellationToken);
+                    await db.SaveChangesAsync(cancellationToken);
                 }
-                return Result(true);
+                return Success();
             }
         }
     }
