@@ -18,6 +18,7 @@ using Lanvolio.Utility.Exceptions;
 using HandlerBase = Lanvolio.Utility.Requests.HandlerBase;
 using Lanvolio.Utility.Services;
 using Lanvolio.Users.Extensions;
+using Lanvolio.Events.Extensions;
 using MediatR;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.Builder;
@@ -40,6 +41,7 @@ var config = builder.Configuration;
 
 services.AddApplication(config);
 services.AddUsers();
+services.AddEventCentres();
 services.AddDbContext<MainDbContext>(o => o.UseNpgsql(config.GetConnectionString("Default")));
 services.AddScoped<ILanvolioContext>(p => p.GetRequiredService<MainDbContext>());
 services.AddScoped(typeof(IUnitOfWork<>), typeof(UnitOfWork<>));
@@ -103,6 +105,10 @@ app.MapPost("/api/{name}", async (string name, HttpContext http, IMediator media
     catch (LanvolioException e)
     {
         return Results.Json(Result.Failed(e.Message, e.StatusCode), options, statusCode: e.StatusCode);
+    }
+    catch (Ardalis.GuardClauses.NotFoundException e)
+    {
+        return Results.Json(Result.Failed(e.Message, 404), options, statusCode: 404);
     }
     catch (ValidationException e)
     {

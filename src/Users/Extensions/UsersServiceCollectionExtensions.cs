@@ -5,6 +5,7 @@ using Lanvolio.Stubs;
 using Lanvolio.Users.Application.Contracts.Repository.Users;
 using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Lanvolio.Users.Application.Services;
+using Lanvolio.Users.Contracts.Database;
 using Lanvolio.Users.Data;
 using Lanvolio.Users.Services;
 using Lanvolio.Utility;
@@ -21,6 +22,7 @@ public static class UsersServiceCollectionExtensions
         .AddScoped<ITokenService, TokenService>()
         .AddScoped<IUserService, UserService>()
         .AddScoped<IUserRepository, UserRepository>()
+        .AddScoped<IPersonaRepository, PersonaRepository>()
         .AddScoped<IAccountService, AccountService>()
         .AddScoped<IUnitOfWork, UnitOfWork>()
         .AddScoped<IEmailService, OutboxSender>()

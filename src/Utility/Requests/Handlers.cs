@@ -31,11 +31,15 @@ public abstract class HandlerBase
         this.currentUser = currentUser;
     }
 
+    protected HandlerBase(ILanvolioContext context, IServiceProvider provider)
+        : this(context, provider.GetRequiredService<ICurrentUserProvider>()) { }
+
     protected ILanvolioContext _context => context ?? Resolve<ILanvolioContext>();
     protected ILanvolioContext Context => _context;
     protected ICurrentUserProvider CurrentUser => currentUser ?? Resolve<ICurrentUserProvider>();
     protected ICurrentUserProvider User => CurrentUser;
     protected UserIdentity UserIdentity => CurrentUser.GetIdentity();
+    protected UserIdentity Claims => UserIdentity;
     protected IPublisher Messenger => Resolve<IPublisher>();
 
     protected IApplicationDbContext db => Resolve<IApplicationDbContext>();
@@ -56,6 +60,7 @@ public abstract class CommandHandler<TCommand> : HandlerBase, ICommandHandler<TC
 {
     protected CommandHandler() { }
     protected CommandHandler(ILanvolioContext context, ICurrentUserProvider currentUser) : base(context, currentUser) { }
+    protected CommandHandler(ILanvolioContext context, IServiceProvider provider) : base(context, provider) { }
 
     public abstract Task<IResult> Handle(TCommand request, CancellationToken cancellationToken);
 }

@@ -1,9 +1,21 @@
 /*
- * Stored EventCentre row.
+ * Stored EventCentre row: a venue with its location, its centre types and its approval decisions.
  */
 namespace Lanvolio.Events.Models.Entities;
 
 public class EventCentre
 {
     public Guid Id { get; set; }
+    public Guid CreatedBy { get; set; }
+    public DateTime DateCreated { get; set; }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public string Address { get; set; }
+    public Guid? StateId { get; set; }
+    public Guid CountryId { get; set; }
+    public Guid? LgaId { get; set; }
+    public Guid? TownId { get; set; }
+    [System.ComponentModel.DataAnnotations.Schema.ForeignKey(nameof(EventCentreTypeMapping.EventCenterId))]
+    public ICollection<EventCentreTypeMapping> EventCentreTypeMappings { get; set; } = [];
+    public ICollection<EventCentreApproval> Approvals { get; set; } = [];
 }

@@ -1,9 +1,16 @@
 /*
- * Stored EventCentreType row.
+ * Stored EventCentreType row: a kind of venue (a hangout), with its images and its personas.
  */
+using System.ComponentModel.DataAnnotations.Schema;
+
 namespace Lanvolio.Events.Models.Entities;
 
-public class EventCentreType
+public class EventCentreType(string name, string description)
 {
     public Guid Id { get; set; }
+    public string Name { get; set; } = name;
+    public string Description { get; set; } = description;
+    public ICollection<EventCentreMedia> Images { get; set; } = [];
+    [ForeignKey(nameof(EventCentreTypePersona.EventCenterTypeId))]
+    public ICollection<EventCentreTypePersona> EventCentreTypePersonaMappings { get; set; } = [];
 }

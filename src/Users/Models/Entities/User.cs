@@ -31,6 +31,8 @@ public class User
     public int MailSendCount { get; set; }
     public DateTime DateCreated { get; set; } = DateTime.UtcNow;
     public DateTime? DateUpdated { get; set; }
+    public AccountStatus AccountStatus { get; set; }
+    public ICollection<UserPersona> Personas { get; set; } = [];
 
     [NotMapped] public string FullName => $"{FirstName} {LastName}";
     [NotMapped] public UserNotifications Notifications => new(this);
@@ -39,6 +41,8 @@ public class User
         new() { UserName = userName, FirstName = firstName, LastName = lastName, Email = email, PhoneNo = phoneNo };
 
     public void UpdateTimeStamps() => DateUpdated = DateTime.UtcNow;
+
+    public void SetPersonas(List<Persona> personas) => Personas = personas.Select(p => new UserPersona { Persona = p }).ToList();
 
     public Task<bool> SendSMSAsync(NotificationMessage message) =>
         Resolve<ISenderService>().SendAsync(PhoneNo, message.Subject, message.Body);

@@ -6,12 +6,9 @@
 using FluentValidation;
 using Lanvolio.Application.Repository;
 using Lanvolio.Events.Models.Entities;
-using Lanvolio.Models.Events.DTO;
-using Lanvolio.Models.Events.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Enums;
 using Lanvolio.Utility.Extensions;
-using Lanvolio.Utility.Models;
 using Lanvolio.Utility.Requests;
 using MediatR;
 
@@ -30,8 +27,8 @@ public class ApproveEventCenterCommand : Command
         {
             // The lookup is narrowed by the caller's claims and by the requested status before the
             // id predicate is applied, and the message names the requested id.
-            var eventCenter = await context.EventCentre.OwnedBy(Claims).Approved(request.Status)
-                .FirstForbiddenNotFound($"EventCenter with Id: '{request.EventCenterId}' not Found",
+            var eventCenter = await context.EventCentres.OwnedBy(Claims).Approved(request.Status)
+                .FirstNotFound($"EventCenter with Id: '{request.EventCenterId}' not Found",
                     x => x.Id == request.EventCenterId, cancellationToken);
 
 
@@ -44,7 +41,7 @@ public class ApproveEventCenterCommand : Command
                 Remark = request.Remark
             };
 
-            context.EventCentreApproval.Add(eventCenterApprovalEntity);
+            context.EventCentreApprovals.Add(eventCenterApprovalEntity);
 
             var saveResult = await context.SaveChangesAsync(cancellationToken);
             // A positive count of written rows means the approval row was stored; a zero count
@@ -52,7 +49,7 @@ public class ApproveEventCenterCommand : Command
             if (saveResult > 0)
             {
                 publisher.NotifyAsync(new EventCentreApproved(eventCenter,eventCenterApprovalEntity, DateTime.Now, Claims.Id));
-                return Success;
+                return Success();
             }
 
             return Failure("Unable to update record");

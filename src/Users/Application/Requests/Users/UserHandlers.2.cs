@@ -31,3 +31,8 @@ public partial class SendRegistrationConfirmationCodeCommand
         private readonly CodeGenSetting _codeGenSetting = new();
     }
 }
+
+public partial class SetUserPersonaCommand
+{
+    public partial class Handler(IUnitOfWork _uow, ILogger<Handler> _logger);
+}

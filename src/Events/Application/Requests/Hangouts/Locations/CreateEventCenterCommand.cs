@@ -54,7 +54,7 @@ public partial class CreateEventCenterCommandHandler : ICommandHandler<CreateEve
 
         // Only IDs that match an existing category are loaded, and unknown IDs are dropped without
         // an error. For example, [A, B, unknown] links two categories.
-        var type = await dbContext.Types
+        var type = await dbContext.EventCentreTypes
             .Where(x => request.EventCenterTypes.Contains(x.Id))
             .ToListAsync();
         Guard.Against.NoContent(type);
@@ -76,7 +76,7 @@ public partial class CreateEventCenterCommandHandler : ICommandHandler<CreateEve
         // When no rows are written, a failure is returned and no event is published.
         if (response <= 0)
         {
-            return GlobalResult.Failure<EventCenterDto>(ErrorMessage.SaveChangesFailedError);
+            return GlobalResult.Failure<EventCenterDto>(ErrorMessages.SaveChangesFailedError);
         }
 
         var entityCreatedDomainEvent = new EventCentreCreatedEvent(

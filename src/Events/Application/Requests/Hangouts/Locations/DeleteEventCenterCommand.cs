@@ -28,6 +28,6 @@ public partial class DeleteEventCenterCommandHandler : ICommandHandler<DeleteEve
         var response = await dbContext.SaveChangesAsync(cancellationToken);
         return response > 0
             ? GlobalResult.Success(eventCenter.Id)
-            : GlobalResult.Failure(ErrorMessage.SaveChangesFailedError);
+            : GlobalResult.Failure(ErrorMessages.SaveChangesFailedError);
     }
 }

@@ -47,7 +47,7 @@ public partial class GetEventCentersQuery : IPaginatedQuery<PaginatedList<EventC
                 .ProjectTo<EventCenterDto>(mapper.ConfigurationProvider);
 
             // A page with no matches is still returned as success.
-            var centersEvent = await query.PaginatedListAsync(request.Page, request.PageSize);
+            var centersEvent = await query.ToPaginatedListAsync(request.Page, request.PageSize);
             return GlobalResult.Success(centersEvent);
         }
     }

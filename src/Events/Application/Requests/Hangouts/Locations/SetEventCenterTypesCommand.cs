@@ -22,13 +22,13 @@ public partial class SetEventCenterTypesCommand : ICommand
             Guard.Against.Null(request, nameof(request));
             // Guid.Empty is rejected with an ArgumentException before any mapping is read.
             Guard.Against.Default(request.EventCenterId, nameof(request.EventCenterId));
-            var existingMappings = await dbContext.EventCentreTypeMappings
+            var existingMappings = await dbContext.EventCenterTypeMappings
                 .Where(x => x.EventCenterId == request.EventCenterId)
                 .ToListAsync(cancellationToken);
 
             if (existingMappings.Any())
             {
-                dbContext.EventCentreTypeMappings.RemoveRange(existingMappings);
+                dbContext.EventCenterTypeMappings.RemoveRange(existingMappings);
             }
 
             // An empty array skips the inserts, so the call only clears the venue's categories.
@@ -40,7 +40,7 @@ public partial class SetEventCenterTypesCommand : ICommand
                     EventCenterId = request.EventCenterId,
                     EventCenterTypeId = typeId
                 }).ToList();
-                dbContext.EventCentreTypeMappings.AddRange(newMappings);
+                dbContext.EventCenterTypeMappings.AddRange(newMappings);
             }
             
             // The count covers removals plus inserts. It is zero only when the venue had no links
@@ -48,7 +48,7 @@ public partial class SetEventCenterTypesCommand : ICommand
             var response = await dbContext.SaveChangesAsync();
             return response != 0
                 ? GlobalResult.Success()
-                : GlobalResult.Failure(ErrorMessage.SaveChangesFailedError);
+                : GlobalResult.Failure(ErrorMessages.SaveChangesFailedError);
         }
     }
 }

@@ -54,6 +54,6 @@ public partial class UpdateEventCenterCommandHandler : ICommandHandler<UpdateEve
         var response = await dbContext.SaveChangesAsync(cancellationToken);
         return response > 0
             ? GlobalResult.Success(eventCenter.Id)
-            : GlobalResult.Failure(ErrorMessage.SaveChangesFailedError);
+            : GlobalResult.Failure(ErrorMessages.SaveChangesFailedError);
     }
 }

@@ -5,7 +5,6 @@
 using System;
 using System.Threading.Tasks;
 using FluentValidation;
-using Lanvolio.Configuration.DTO.Results;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;

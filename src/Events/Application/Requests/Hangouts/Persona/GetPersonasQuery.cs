@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using FluentValidation;
-using Lanvolio.Configuration.DTO.Results;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
@@ -29,9 +28,9 @@ namespace Lanvolio.Events.Application.Requests.Hangouts.Persona
             {
                 var personas = repo.GetFilteredByName(request.Name);
                 // The Select builds PersonaDto and nested PersonaHangoutDto objects inside the
-                // query, so each hangout's name and description are read through its GetHangout
-                // navigation.
-                return ResultFactory.Success(await personas.Select(it=>new PersonaDto(it.Id, it.Name, it.Description, it.Hangouts.Select(hg=>new PersonaHangoutDto(hg.HangoutId, hg.GetHangout.Name, hg.GetHangout.Description)).ToList())).ToListAsync());
+                // query, so each hangout's name and description are read through its
+                // EventCentreType navigation.
+                return ResultFactory.Success(await personas.Select(it=>new PersonaDto(it.Id, it.Name, it.Description, it.Hangouts.Select(hg=>new PersonaHangoutDto(hg.EventCenterTypeId, hg.EventCentreType.Name, hg.EventCentreType.Description)).ToList())).ToListAsync());
             }
         }
     }

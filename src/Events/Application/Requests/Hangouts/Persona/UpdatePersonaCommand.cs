@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using FluentValidation;
-using Lanvolio.Configuration.DTO.Results;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;

@@ -1,13 +1,12 @@
 /*
- * Adds an event centre type with a unique name. The handler builds an EventCentre and rejects the
- * request when any stored centre has the same name; otherwise it adds and saves the centre. The
- * returned DTO carries the centre's id, name, description and an icon URL.
+ * Adds an event centre type with a unique name. The handler builds an EventCentreType and rejects
+ * the request when any stored type has the same name; otherwise it adds and saves the type. The
+ * returned DTO carries the type's id, name, description and an icon URL.
  */
 using System;
 using System.Linq;
 using System.Threading.Tasks;
 using FluentValidation;
-using Lanvolio.Configuration.DTO.Results;
 using Lanvolio.Events.Models.DTO;
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
@@ -26,7 +25,7 @@ namespace Lanvolio.Events.Application.Requests.Hangouts.Types
         {
             public async Task<IResult<EventCenterTypeDto>> Handle(AddEventCenterTypeCommand request, CancellationToken cancellationToken)
             {
-                var center = new EventCentre(request.Name, request.Description);
+                var center = new EventCentreType(request.Name, request.Description);
                 var exists = await repo.AnyAsync(it=>it.Name == request.Name);
                 if (exists)
                     return ResultFactory.Error<EventCenterTypeDto>('\'' + request.Name + "\' is already available");

@@ -22,7 +22,7 @@ public partial class GetEventCenterTypesQuery : IQuery<List<EventCenterTypeDto>>
             Guard.Against.Null(request, nameof(request));
             // The entities are only projected and never saved, so they are read without change
             // tracking.
-            var query = dbContext.Types!
+            var query = dbContext.EventCentreTypes!
                 .AsNoTracking()
                 .AsQueryable();
 

@@ -24,31 +24,31 @@ public partial class SetEventCenterTypePersonaCommand : ICommand
             Guard.Against.Default(request.EventCenterTypeId, nameof(request.EventCenterTypeId));
             Guard.Against.Null(request.PersonaIds, nameof(request.PersonaIds));
 
-            var existingMappings = await dbContext.EventCentreTypePersonaMappings
+            var existingMappings = await dbContext.EventCenterTypePersonas
                 .Where(x => x.EventCenterTypeId == request.EventCenterTypeId)
                 .ToListAsync(cancellationToken);
 
             if (existingMappings.Any())
             {
-                dbContext.EventCentreTypePersonaMappings.RemoveRange(existingMappings);
+                dbContext.EventCenterTypePersonas.RemoveRange(existingMappings);
             }
 
             // Each persona ID becomes its own mapping, so duplicate IDs are not merged. An empty
             // array leaves the category with no links.
-            var newMappings = request.PersonaIds.Select(personaId => new EventCentreTypePersonaMapping
+            var newMappings = request.PersonaIds.Select(personaId => new EventCentreTypePersona
             {
                 EventCenterTypeId = request.EventCenterTypeId,
                 PersonaId = personaId
             }).ToList();
 
-            dbContext.EventCentreTypePersonaMappings.AddRange(newMappings);
+            dbContext.EventCenterTypePersonas.AddRange(newMappings);
             // The count covers removals plus inserts: 2 old links and 3 new IDs give 5. It is 0
             // only when there were no old links and PersonaIds was empty, and that case is
             // reported as a failure.
             var response = await dbContext.SaveChangesAsync(cancellationToken);
             return response != 0
                 ? GlobalResult.Success()
-                : GlobalResult.Failure(ErrorMessage.SaveChangesFailedError);
+                : GlobalResult.Failure(ErrorMessages.SaveChangesFailedError);
         }
     }
 }

@@ -13,7 +13,7 @@ public partial class UpdateEventCenterTypeCommand : ICommand
 {
     public string Name { get; set; }
     public string? Description { get; set; }
-    public int TypeId { get; set; }
+    public Guid TypeId { get; set; }
 
     public partial class Handler : ICommandHandler<UpdateEventCenterTypeCommand>
     {
@@ -21,27 +21,27 @@ public partial class UpdateEventCenterTypeCommand : ICommand
         {
             Guard.Against.Null(request, nameof(request));
             // Ardalis NotFound throws a NotFoundException when the lookup returns null.
-            Guard.Against.NotFound(request.TypeId, await dbContext.Types.FindAsync(request.TypeId));
+            Guard.Against.NotFound(request.TypeId, await dbContext.EventCentreTypes.FindAsync(request.TypeId));
 
             // The Id != TypeId condition excludes the category being edited, so keeping its
             // current name is not counted as a clash.
-            var typeWithSameNameExist = await dbContext.Types
+            var typeWithSameNameExist = await dbContext.EventCentreTypes
                 .AnyAsync(x => x.Id != request.TypeId && x.Name == request.Name);
             Guard.Against.NoContent(!typeWithSameNameExist);
 
             // The first lookup already loaded this key, so this FindAsync is answered from the
             // tracked entity.
-            var eventCenterType = await dbContext.Types.FindAsync(request.TypeId);
+            var eventCenterType = await dbContext.EventCentreTypes.FindAsync(request.TypeId);
             eventCenterType.Name = request.Name;
             // Description is overwritten even when the request leaves it null, so omitting it
             // clears the stored value.
             eventCenterType.Description = request.Description;
-            dbContext.Types.Update(eventCenterType);
+            dbContext.EventCentreTypes.Update(eventCenterType);
 
             var response = await dbContext.SaveChangesAsync();
             return response > 0
                 ? GlobalResult.Success(eventCenterType.Id)
-                : GlobalResult.Failure(ErrorMessage.SaveChangesFailedError);
+                : GlobalResult.Failure(ErrorMessages.SaveChangesFailedError);
         }
     }
 }

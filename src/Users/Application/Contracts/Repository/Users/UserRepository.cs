@@ -23,7 +23,7 @@ public interface IAccountService
 
 public class UserRepository(IApplicationDbContext db) : IUserRepository
 {
-    public async Task<User> GetUserByIdAsync(Guid id) => await db.Users.FindAsync(id);
+    public Task<User> GetUserByIdAsync(Guid id) => db.Users.Include(u => u.Personas).FirstOrDefaultAsync(u => u.Id == id);
 
     public Task<UserProfileDto> GetUserByAccountId(Guid accountId) =>
         db.Users.Where(u => u.Id == accountId && u.DateDeleted == null).Select(u => new UserProfileDto

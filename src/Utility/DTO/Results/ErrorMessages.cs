@@ -1,0 +1,11 @@
+/*
+ * The error messages that handlers answer with.
+ */
+namespace Lanvolio.Utility.DTO.Results;
+
+public static class ErrorMessages
+{
+    public const string SaveChangesFailedError = "Unable to save changes";
+    public static string NotFound(string name) => $"{name} not found";
+    public static string Duplicate(string name) => $"{name} already exists";
+}
