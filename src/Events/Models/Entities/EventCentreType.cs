@@ -1,8 +1,6 @@
 /*
  * Stored EventCentreType row: a kind of venue (a hangout), with its images and its personas.
  */
-using System.ComponentModel.DataAnnotations.Schema;
-
 namespace Lanvolio.Events.Models.Entities;
 
 public class EventCentreType(string name, string description)
@@ -11,6 +9,5 @@ public class EventCentreType(string name, string description)
     public string Name { get; set; } = name;
     public string Description { get; set; } = description;
     public ICollection<EventCentreMedia> Images { get; set; } = [];
-    [ForeignKey(nameof(EventCentreTypePersona.EventCenterTypeId))]
     public ICollection<EventCentreTypePersona> EventCentreTypePersonaMappings { get; set; } = [];
 }
