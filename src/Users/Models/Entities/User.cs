@@ -35,6 +35,8 @@ public class User
     public ICollection<UserRole> UserRoles { get; set; } = [];
     /// <summary>The password in plain text until it is hashed and sent; never stored.</summary>
     [NotMapped] public string Password { get; set; }
+    public AccountStatus AccountStatus { get; set; }
+    public ICollection<UserPersona> Personas { get; set; } = [];
 
     [NotMapped] public string FullName => $"{FirstName} {LastName}";
     [NotMapped] public UserNotifications Notifications => new(this);
@@ -53,6 +55,7 @@ public class User
     public void UpdateTimeStamps() => DateUpdated = DateTime.UtcNow;
 
     public void UpdateTimeStamps(UserIdentity updatedBy, DateTime dateUpdated) => DateUpdated = dateUpdated;
+    public void SetPersonas(List<Persona> personas) => Personas = personas.Select(p => new UserPersona { Persona = p }).ToList();
 
     public Task<bool> SendSMSAsync(NotificationMessage message) =>
         Resolve<ISenderService>().SendAsync(PhoneNo, message.Subject, message.Body);
