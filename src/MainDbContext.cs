@@ -56,6 +56,10 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
     public DbSet<RatingOption> RatingOptions { get; set; }
     public DbSet<EventPersona> EventPersonas { get; set; }
     public DbSet<EventReaction> EventReactions { get; set; }
+    public DbSet<EventReactionSummary> EventReactionSummaries { get; set; }
+    public DbSet<Ticket> Tickets { get; set; }
+    public DbSet<TicketInvite> TicketInvites { get; set; }
+    public DbSet<Address> Addresses { get; set; }
     public DbSet<Business> Businesss { get; set; }
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
@@ -67,6 +71,10 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
         modelBuilder.Entity<RolePermission>().HasData(
             new RolePermission { Id = new Guid("00000000-0000-0000-0000-000000000001"), Code = "users.manage", Name = "Manage users" },
             new RolePermission { Id = new Guid("00000000-0000-0000-0000-000000000002"), Code = "events.manage", Name = "Manage events" });
+        // The role of the users that events may list as contacts to remind, and the rating choices.
+        modelBuilder.Entity<Role>().HasData(new Role { Id = Lanvolio.Events.Models.Enums.UserRole.EventContactList._, Name = "Event contact list", DateCreated = new DateTime(2026, 1, 1) });
+        modelBuilder.Entity<RatingOption>().HasData(Enumerable.Range(1, 5).Select(i => new RatingOption
+            { Id = new Guid($"00000000-0000-0000-0000-0000000000a{i}"), Name = $"{i} star{(i > 1 ? "s" : "")}", Value = i, Type = "Event" }));
     }
 
     public async Task<int> SaveChangesAsync(INotification notification, CancellationToken cancellationToken = default)

@@ -42,6 +42,7 @@ var config = builder.Configuration;
 services.AddApplication(config);
 services.AddUsers();
 services.AddEventCentres();
+services.AddEvents();
 services.AddDbContext<MainDbContext>(o => o.UseNpgsql(config.GetConnectionString("Default")));
 services.AddScoped<ILanvolioContext>(p => p.GetRequiredService<MainDbContext>());
 services.AddScoped(typeof(IUnitOfWork<>), typeof(UnitOfWork<>));

@@ -78,5 +78,9 @@ namespace Lanvolio.Application.Repository
         DbSet<RatingOption> RatingOptions { get; set; }
         DbSet<EventPersona> EventPersonas { get; set; }
         DbSet<EventReaction> EventReactions { get; set; }
+        DbSet<EventReactionSummary> EventReactionSummaries { get; set; }
+        DbSet<Ticket> Tickets { get; set; }
+        DbSet<TicketInvite> TicketInvites { get; set; }
+        DbSet<Address> Addresses { get; set; }
     }
 }

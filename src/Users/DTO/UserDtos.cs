@@ -38,6 +38,7 @@ public class CrewDto
     public Guid Id { get; set; }
     public string Name { get; set; }
     public string Description { get; set; }
+    public string ImageUrl { get; set; }
 }
 
 public class CrewMemberDto
@@ -45,4 +46,14 @@ public class CrewMemberDto
     public Guid Id { get; set; }
     public string MemberId { get; set; }
     public string FullName { get; set; }
+}
+
+public class UserInformation
+{
+    public Guid Id { get; set; }
+    public string Username { get; set; }
+    public string DisplayPictureUrl { get; set; }
+    public string FullBodyPictureUrl { get; set; }
+    public string UserRole { get; set; }
+    public Guid UserRoleId { get; set; }
 }

@@ -18,9 +18,9 @@ public static class EventQueryExtension
     {
         // Filters apply in order: the request's query, category, going ids, the user-specific
         // filter, then upcoming events, before projection and pagination by Page and PageSize.
-        var dtoResult = await context.Event
+        var dtoResult = await context.Events
             .QueryBy(request)
-            .CategoryFilter(request.Category)
+            .CategoryFilter(request.EventType)
             .GoingFilter(request.GoingIds)
             .ApplyFilter(request, userId)
             .GetUpcomingEvents()
@@ -31,19 +31,19 @@ public static class EventQueryExtension
     public static async Task<EventDto> GetEventDetails(this ILanvolioContext context, Guid eventId, Guid userId)
     {
         // FirstAsync throws InvalidOperationException when no event has the id.
-        return await context.Event.Where(x => x.Id == eventId).ProjectTo<Event, EventDto>().FirstAsync();
+        return await context.Events.Where(x => x.Id == eventId).ProjectTo<Event, EventDto>().FirstAsync();
     }
 
     public static async Task<Models.Events.DTO.EventReactionSummaryDto> GetEventCommentDetails(
         this ILanvolioContext context, Guid eventId, Guid userId)
     {
-        var summaryDto = await context.EventReactionSummary.Where(x => x.Id == eventId)
+        var summaryDto = await context.EventReactionSummaries.Where(x => x.Id == eventId)
             .ProjectToFirstOrDefaultAsync<EventReactionSummary, Models.Events.DTO.EventReactionSummaryDto>();
         // With no summary row the result is a new empty DTO, and the liked check is skipped.
         if (summaryDto is null) return new Models.Events.DTO.EventReactionSummaryDto();
         // The liked flag comes from a separate query for a Like reaction by the given user on this
         // event.
-        summaryDto.HasLikedEvent = context.EventReaction.ReactionOf(eventId, ReactionType.Like, userId)
+        summaryDto.HasLikedEvent = context.EventReactions.ReactionOf(eventId, ReactionType.Like, userId)
             .Any();
         return summaryDto;
     }

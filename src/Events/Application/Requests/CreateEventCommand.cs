@@ -1,6 +1,10 @@
+using Lanvolio.Events.Application.Requests.Hangouts.Locations;
 using Lanvolio.Events.Models.DTO;
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Events.Models.Queries;
+using Lanvolio.Locations.Models.Entities;
+using Lanvolio.Users.Models.Entities;
+using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 using MediatR;
@@ -39,14 +43,14 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
         var eventId = Guid.NewGuid();
 
         //Save event center for physical events that don't have an ID supplied (the place they add the venue when creating)
-        var personasAccess = new { request }.Access(x => x.request.Personas, x => queryService.GetPersonas(x.Personas ?? []));
-        var venueAccess= new { request }.Access(x => x.request.VenueId, x => queryService.GetVenue(x.VenueId ?? Guid.Empty));
-        var categoryAccess = new { request }.Access(x => x.request.EventType, x => queryService.GetCategory(x.EventType));
+        var personasAccess = new { request }.Access(x => x.request.Personas, x => queryService.GetPersonas(x ?? []));
+        var venueAccess= new { request }.Access(x => x.request.VenueId, x => queryService.GetVenue(x ?? Guid.Empty));
+        var categoryAccess = new { request }.Access(x => x.request.EventType, x => queryService.GetCategory(x));
 
         var personas = await personasAccess.GetAsync();
         if (personas is null) return Result.Failed<EventDto>("Invalid persona specified");
 
-        if (request.VenueId is null)
+        if (request.VenueId is null && request.EventType is not Models.Enums.EventType.Online)
         {
             var venueRequest = new
             {
@@ -55,12 +59,16 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
                 cityId = request.CityId,
                 lgaId = request.LgaId
             };
-            var eventCenterInput = mediator.Prepare(venueRequest);
+            var eventCenterInput = new CreateEventCenterCommand
+            {
+                Name = venueRequest.venue, Address = venueRequest.venue, StateId = venueRequest.stateId, LgaId = venueRequest.lgaId,
+                CountryId = (await dbContext.Repository<State>().GetAsync(venueRequest.stateId ?? Guid.Empty))?.CountryId ?? Guid.Empty
+            };
             var response = await mediator.Send(eventCenterInput, cancellationToken);
 
             request.VenueId = response.Data?.Id;
         }
-        else
+        else if (request.VenueId is not null)
         {
             var venue = await venueAccess.GetAsync();
 
@@ -89,7 +97,7 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
                 if (exists is false)
                 {
                     var result = EventReminder.Create(eventId, r);
-                    if (result.IsSuccessful)
+                    if (result.Succeeded)
                         await dbContext.Repository<EventReminder>().AddAsync(result.Data!);
                 }
             }
@@ -101,17 +109,16 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
             request.LgaId, request.FundingType, request.Amount, request.TicketTypes?.Length ?? 0, request.EventType, imageUrl).Data!;
 
         if (entity is not null)
-            if (request.EventType is Models.Enums.EventType.Online)
-                entity.VenueId = null;
+            entity.EventCentreId = request.EventType is Models.Enums.EventType.Online ? null : request.VenueId;
 
         if (request.TicketTypes is not null)
-            entity.EventTicketTypes = request.TicketTypes.Select(x => EventCategoryPricing.New(eventId, x.Name, x.Description, x.Amount, true).Data!)
+            entity.Tickets = request.TicketTypes.Select(x => EventTicket.New(eventId, x.Name, x.Description, x.Amount, true).Data!)
                                                                         .ToList();
 
         foreach (var persona in personas!)
         {
             var eventPersona = EventPersona.New(eventId, persona.Id);
-            if (eventPersona.IsSuccessful is false) continue;
+            if (eventPersona.Succeeded is false) continue;
             
             var exists = await dbContext.Repository<EventPersona>().AnyAsync(x => x.PersaonType == persona.Id && x.EventId == eventId);
             if (exists is false)
@@ -119,19 +126,6 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
         }
 
         await dbContext.Repository<Event>().AddAsync(entity!);
-
-        if (request.AdCoverageTypeId is not null && request.AdPaymentTypeId is not null)
-        {
-            var adRequest = new
-            {
-                eventId = entity.Id,
-                adCoverageTypeId = request.AdCoverageTypeId.Value,
-                adPaypentTypeId = request.AdPaymentTypeId.Value,
-            };
-
-            var adRequestInput = mediator.Prepare(adRequest);
-            await mediator.Send(adRequestInput);
-        }
 
         await dbContext.CommitAsync(cancellationToken);
         await mediator.Publish(new EventCreatedEvent(entity.Id, request), cancellationToken);

@@ -2,9 +2,12 @@ using FluentValidation;
 using Lanvolio.Events.Models.DTO;
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Events.Models.Enums;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
+using Lanvolio.Users.Services;
 using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
+using MediatR;
 
 namespace Lanvolio.Events.Application.Requests;
 
@@ -20,6 +23,11 @@ public class SendEventInviteCommand : Command
         public string? PhoneNo { get; set; }
         public string Email { get; set; }
         public string? ContactId { get; set; }
+    }
+
+    public class Validator : AbstractValidator<SendEventInviteCommand>
+    {
+        public Validator() => RuleForEach(x => x.Contacts).ChildRules(c => c.RuleFor(x => x.Email).EmailAddress());
     }
 
     public class Handler(
@@ -60,7 +68,8 @@ public class SendEventInviteCommand : Command
                  invites.Add(invite);
             }
 
-            _ = AddMessage(new SendEventInviteMessage
+            await UnitOfWork.CommitAsync(cancellationToken);
+            await AddMessage(new SendEventInviteMessage
             {
                 EventId = @event.Id,
                 TicketInviteIds = invites.Select(x=>x.Id).ToList()
@@ -80,7 +89,7 @@ public class SetEventReminderCommand : ICommand<Guid>
     public TimeSpan StopTime { get; } = new (23,59,59);
 }
 
-public class SetEventReminderCommandHandler : ICommandHandler<SetEventReminderCommand, Guid>
+public class SetEventReminderCommandHandler : HandlerBase, ICommandHandler<SetEventReminderCommand, Guid>
 {
     public async Task<IResult<Guid>> Handle(SetEventReminderCommand request, CancellationToken cancellationToken)
     {
@@ -112,9 +121,29 @@ public class SetEventReminderCommandHandler : ICommandHandler<SetEventReminderCo
 public class UpdateEventCommand : CreateEventRequest, ICommand<EventDto>
 {
     public Guid EventId { get; set; }
+    public Guid? GroupClassId { get; set; }
+    public Guid? AddressId { get; set; }
+    public string? Street { get; set; }
+    public string? Town { get; set; }
+    public string? Lga { get; set; }
+    public string? State { get; set; }
+    public double? CenterLat { get; set; }
+    public double? CenterLong { get; set; }
+    public string? OtherInfo { get; set; }
+    public double? Latitude { get; set; }
+    public double? Longitude { get; set; }
+    public int MinAge { get; set; }
+    public int? MaxAttendees { get; set; }
+    public bool IsToBeRepeated { get; set; }
+    public string? PrivacySetting { get; set; }
+    public string? Password { get; set; }
+    public string? Currency { get; set; }
+    public decimal TicketPrice { get; set; }
+    public decimal? TicketDiscountPrice { get; set; }
+    public int? TotalTickets { get; set; }
 }
 
-public class UpdateEventCommandHandler : ICommandHandler<UpdateEventCommand, EventDto>
+public class UpdateEventCommandHandler(IFileUploader fileUploader) : HandlerBase, ICommandHandler<UpdateEventCommand, EventDto>
 {
     public async Task<IResult<EventDto>> Handle(UpdateEventCommand request, CancellationToken cancellationToken)
     {
@@ -125,27 +154,19 @@ public class UpdateEventCommandHandler : ICommandHandler<UpdateEventCommand, Eve
             //Process the banner image
             UploadResult? uploadResult = null;
 
-            if (request.BannerImage != null)
+            if (request.Image != null)
             {
-                uploadResult = await request.UploadImage(new ImageUploadOptions
-                {
-                    Uploadtype = UploadTypes.FileDocument,
-                    RelatedEntityType = nameof(@event),
-                    RelatedEntityOldId = @event.Id.ToString(),
-                    AlwaysOverwrite = true,
-                    Tags = Utils.CategorizeUploadTags(@event)
-                });
+                uploadResult = await fileUploader.UploadAsync(request.Image, "events", UploadMode.Image);
 
-                if (!uploadResult.IsSuccessful)
-                    return Error<EventDto>(uploadResult.ErrorMessages, uploadResult.ErrorType,
-                        uploadResult?.Status ?? UploadResult.ImageCouldNotBeUploeaded);
+                if (!uploadResult.Succeeded)
+                    return Error<EventDto>(uploadResult.Errors, UNKNOWN, "The image could not be uploaded");
                 else
-                    @event.BannerImageUri = uploadResult.Data.Path;
+                    @event.BannerImageUri = uploadResult.ImageResult.Url;
             }
 
             var eventCenter = await UnitOfWork
                 .EventCentreRepository
-                .SingleOrDefaultAsync(a => a.Id == request.EventCentreId);
+                .SingleOrDefaultAsync(a => a.Id == request.VenueId);
             
             
             var contactAddress = (request.AddressId is not null) switch
@@ -165,9 +186,9 @@ public class UpdateEventCommandHandler : ICommandHandler<UpdateEventCommand, Eve
             };
 
             @event.GroupClassId = request.GroupClassId;
-            @event.EventCentreId = request.EventCentreId;
+            @event.EventCentreId = request.VenueId;
             @event.AddressId = contactAddress.Id;
-            @event.Name = request.Name;
+            @event.Name = request.Title;
             @event.Description = request.Description;
             @event.Latitude = request.Latitude ?? contactAddress?.CenterLat ?? eventCenter?.CenterLat ?? 0;
             @event.Longitude = request.Longitude ?? contactAddress?.CenterLong ?? eventCenter?.CenterLong ?? 0;
@@ -175,7 +196,7 @@ public class UpdateEventCommandHandler : ICommandHandler<UpdateEventCommand, Eve
             @event.Status = EventStatus.Upcoming;
             @event.StartDate = request.StartDate;
             @event.EndDate = request.EndDate;
-            @event.Location = request.Location;
+            @event.Venue = request.Venue;
             @event.MinAge = request.MinAge;
             @event.MaxAttendees = request.MaxAttendees;
             @event.IsToBeRepeated = request.IsToBeRepeated;

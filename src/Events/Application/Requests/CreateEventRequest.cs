@@ -1,5 +1,4 @@
 using Lanvolio.Events.Models.Enums;
-using Lanvolio.Utility.Utilities;
 using Microsoft.AspNetCore.Http;
 
 namespace Lanvolio.Events.Application.Requests;
@@ -33,9 +32,9 @@ public abstract class CreateEventRequest
     /// </summary>
     public EventTicketType[]? TicketTypes { get; set; }
     /// <summary>
-    /// Email list requested when this event registration is made
+    /// Ids of the users to be reminded of this event, requested when this event registration is made
     /// </summary>
-    public string[]? ContactList { get; set; }
+    public Guid[]? ContactList { get; set; }
 
     /// <summary>
     /// Id of the state where this offline event will hold. Used to query events by state

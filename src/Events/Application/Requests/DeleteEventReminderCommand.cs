@@ -1,7 +1,8 @@
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
-using Lanvolio.Utility.Utilities;
+using Lanvolio.Utility;
+using Microsoft.Extensions.Options;
 
 namespace Lanvolio.Events.Application.Requests;
 

@@ -1,7 +1,9 @@
 using Lanvolio.Events.Models.DTO;
 using Lanvolio.Events.Models.Queries;
 using Lanvolio.Utility.DTO.Results;
+using Lanvolio.Utility;
 using Lanvolio.Utility.Requests;
+using Microsoft.Extensions.Options;
 
 namespace Lanvolio.Events.Application.Requests;
 

@@ -1,7 +1,9 @@
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Models.Events.DTO;
 using Lanvolio.Utility.DTO.Results;
+using Lanvolio.Utility;
 using Lanvolio.Utility.Requests;
+using Microsoft.Extensions.Options;
 
 namespace Lanvolio.Events.Application.Requests;
 

@@ -35,8 +35,8 @@ namespace Lanvolio.Events.Application.Requests
                         Name = s.Name,
                         Address =  s.Address,
                         DateCreatedString = s.DateCreated.ToString(),
-                        DateEnd = s.DateEnd,
-                        DateStart = s.DateStart,
+                        DateEnd = s.EndDate,
+                        DateStart = s.StartDate,
                         EventCentreId = s.EventCentreId,
                         EventCentreName = s.EventCentre.Name,
                         Id = s.Id,
@@ -48,7 +48,7 @@ namespace Lanvolio.Events.Application.Requests
                         Venue = s.Venue,
                         UserId = s.EventCentre.Logisticser.Id.ToString()
                     })
-                    .PaginatedListAsync(request.PageNumber, request.PageSize);
+                    .ToPaginatedListAsync(request.PageNumber, request.PageSize);
 
                 return PagedResult<EventDto>.Success(data);
             }

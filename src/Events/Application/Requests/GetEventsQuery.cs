@@ -9,20 +9,21 @@ namespace Lanvolio.Events.Application.Requests;
 public class GetEventsQuery : IPaginatedQuery<PaginatedList<EventDto>>
 {
     public Guid? EventId { get; set; }
-    public int? CountryId { get; set; }
-    public string StateId { get; set; }
-    public int TownId { get; set; }
-    public int LgaId { get; set; }
+    public Guid? CountryId { get; set; }
+    public Guid? StateId { get; set; }
+    public Guid? TownId { get; set; }
+    public Guid? LgaId { get; set; }
     public int Page { get; set; }
     public int PageSize { get; set; }
     public Guid? UserId { get; set; }
     public DateTime? StartDate { get; set; }
     public DateTime? EndDate { get; set; }
     public string? SearchQuery { get; set; }
-    public string[] PersonaIds { get; set; }
+    public Guid[] PersonaIds { get; set; }
     public EventType? EventType { get; set; }
+    public Guid[] GoingIds { get; set; }
 
-    public class Handler : IPaginatedQueryHandler<GetEventsQuery, PaginatedList<EventDto>>
+    public class Handler : HandlerBase, IPaginatedQueryHandler<GetEventsQuery, PaginatedList<EventDto>>
     {
         public async Task<IResult<PaginatedList<EventDto>>> Handle(GetEventsQuery request,
             CancellationToken cancellationToken)

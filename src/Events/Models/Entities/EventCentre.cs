@@ -15,6 +15,11 @@ public class EventCentre
     public Guid CountryId { get; set; }
     public Guid? LgaId { get; set; }
     public Guid? TownId { get; set; }
+    public double? CenterLat { get; set; }
+    public double? CenterLong { get; set; }
+    public double Rating { get; set; }
+    [System.ComponentModel.DataAnnotations.Schema.ForeignKey(nameof(CreatedBy))]
+    public Users.Models.Entities.User Logisticser { get; set; }
     [System.ComponentModel.DataAnnotations.Schema.ForeignKey(nameof(EventCentreTypeMapping.EventCenterId))]
     public ICollection<EventCentreTypeMapping> EventCentreTypeMappings { get; set; } = [];
     public ICollection<EventCentreApproval> Approvals { get; set; } = [];

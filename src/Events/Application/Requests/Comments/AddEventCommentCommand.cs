@@ -28,7 +28,7 @@ public class AddEventCommentCommand : Command<EventCommentSummaryDto>
 
         public override async Task<IResult<EventCommentSummaryDto>?> Handle(AddEventCommentCommand request, CancellationToken cancellationToken)
         {
-            var eventItem = await context.Event.FindAsync([request.EventId], cancellationToken);
+            var eventItem = await context.Events.FindAsync([request.EventId], cancellationToken);
             // An unknown event id is answered with a success that holds an empty summary, and
             // nothing is staged or saved.
             if (eventItem is null) return Success(new EventCommentSummaryDto());
@@ -40,10 +40,10 @@ public class AddEventCommentCommand : Command<EventCommentSummaryDto>
                 CommentBy = Claims.Id,
             };
 
-            context.EventComment.Add(comment);
+            context.EventComments.Add(comment);
 
             // UpdateEntityProperty Summary
-            await context.EventReactionSummary.UpsertForeignPropertyAsync(eventItem.Id, summary =>
+            await context.EventReactionSummaries.UpsertForeignPropertyAsync(eventItem.Id, summary =>
             {
                 // With an existing summary row the count goes up by one, for example 4 becomes 5;
                 // otherwise the factory below creates a row keyed by the event id with a count of
@@ -66,7 +66,7 @@ public class AddEventCommentCommand : Command<EventCommentSummaryDto>
                 return Success(new EventCommentSummaryDto { Reaction = summaryDto });
             }
 
-            return Failure("Unable to delete comment");
+            return Failure<EventCommentSummaryDto>("Unable to add comment");
         }
     }
 

@@ -17,7 +17,7 @@ namespace Lanvolio.Events.Application.Requests.Comments;
 
 public class DeleteEventCommentCommand : Command<EventReactionSummaryDto>
 {
-    public Guid CommentId { get; }
+    public Guid CommentId { get; set; }
 
     public class Handler(ILanvolioContext context, IServiceProvider provider, IPublisher publisher)
         : CommandHandler<DeleteEventCommentCommand, EventReactionSummaryDto>(context, provider)
@@ -27,13 +27,13 @@ public class DeleteEventCommentCommand : Command<EventReactionSummaryDto>
         {
             //get the target comment
             var commentEntity = await context
-                .EventComment.OwnedBy(Claims).FirstNotFound(
+                .EventComments.OwnedBy(Claims).FirstNotFound(
                     $"Could not find comment with id '{request.CommentId}'",
                     x => x.Id == request.CommentId,
                     cancellationToken);
 
             //update the event summary
-            await context.EventReactionSummary.UpsertForeignPropertyAsync(commentEntity.EventId, summary =>
+            await context.EventReactionSummaries.UpsertForeignPropertyAsync(commentEntity.EventId, summary =>
             {
                 // The count drops by one, for example 5 becomes 4; when no summary row matches,
                 // the factory supplies one carrying only the event id.
@@ -44,7 +44,7 @@ public class DeleteEventCommentCommand : Command<EventReactionSummaryDto>
                 Id = commentEntity.EventId,
             }, e => e.Id == commentEntity.EventId);
 
-            context.EventComment.Remove(commentEntity);
+            context.EventComments.Remove(commentEntity);
             // Both staged changes, the summary update and the removal, are sent to the database in
             // this one save call.
             var (isSaved, _) = await context.SaveChangesAsync(cancellationToken);
@@ -59,7 +59,7 @@ public class DeleteEventCommentCommand : Command<EventReactionSummaryDto>
                 return Success(summaryDto);
             }
 
-            return Failure("Unable to delete comment");
+            return Failure<EventReactionSummaryDto>("Unable to delete comment");
         }
     }
 }

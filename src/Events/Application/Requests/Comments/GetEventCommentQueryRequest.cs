@@ -33,13 +33,13 @@ public class GetEventCommentQuery : IQuery<EventCommentSummaryDto>
         {
             /// <summary>
             /// Ordering by DateAdded descending happens before Paginate, so each page is a slice of
-            /// the newest-first list. Picture URLs are left empty, and the role is converted
-            /// between enums by name, so Enum.Parse throws if a name has no match in UserRole.
+            /// the newest-first list. Picture URLs are left empty, and the role is the name of the
+            /// author's first role.
             /// </summary>
             public async Task<IResult<EventCommentSummaryDto>> Handle(GetEventCommentQuery request, CancellationToken cancellationToken)
             {
                 //ReadEntityProperty Comments
-                var comments = await context.EventComment.Where(x => x.EventId == request.EventId)
+                var comments = await context.EventComments.Where(x => x.EventId == request.EventId)
                     .OrderByDescending(x => x.DateAdded)
                     .Select(x => new CommentDto
                     {
@@ -52,8 +52,8 @@ public class GetEventCommentQuery : IQuery<EventCommentSummaryDto>
                             FullBodyPictureUrl = "",
                             Id = x.CommentBy,
                             Username = x.SenderUser.UserName,
-                            UserRole = Enum.Parse<UserRole>(x.SenderUser.UserRole.ToString()),
-                            UserRoleId = x.SenderUser.UserRoleId
+                            UserRole = x.SenderUser.UserRoles.Select(r => r.Role.Name).FirstOrDefault(),
+                            UserRoleId = x.SenderUser.UserRoles.Select(r => r.RoleId).FirstOrDefault()
                         }
                     }).Paginate(request.Page, request.PageSize).ToListAsync();
 

@@ -22,7 +22,7 @@ public class UpdateEventCommentCommand : Command
     {
         public override async Task<IResult?> Handle(UpdateEventCommentCommand request, CancellationToken cancellationToken)
         {
-            var commentEntity = await context.EventComment
+            var commentEntity = await context.EventComments
                 .OwnedBy(Claims)
                 .FirstNotFound(message: $"Could not find comment with id '{request.CommentId}'",
                     x => x.Id == request.CommentId,
@@ -31,7 +31,7 @@ public class UpdateEventCommentCommand : Command
 
             // Update marks the whole entity as modified, so every column of the comment row is
             // written, not only the text.
-            context.EventComment.Update(commentEntity);
+            context.EventComments.Update(commentEntity);
 
             var (isSaved, _) = await context.SaveChangesAsync(cancellationToken);
             if (isSaved)
@@ -41,7 +41,7 @@ public class UpdateEventCommentCommand : Command
 
             // Success is returned whether or not the save reported a change; only the notification
             // depends on it.
-            return Success;
+            return Success();
         }
     }
 }

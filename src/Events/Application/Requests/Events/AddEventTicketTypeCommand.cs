@@ -7,7 +7,7 @@
 using FluentValidation;
 using Lanvolio.Events.Contracts.Database;
 using Lanvolio.Events.Models.DTO;
-using Lanvolio.Models.Events.Entities;
+using Lanvolio.Events.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 using Lanvolio.Utility.Services;
@@ -39,7 +39,8 @@ namespace Lanvolio.Events.Application.Requests.Events
                     return ResultFactory.Error<TicketTypeDto>(ErrorMessages.EVENT_NOT_FOUND);
                 }
                 // The ticket points back to its event through Event and is also added to the
-                // event's Tickets below, so both sides of the link are set before the save.
+                // event's Tickets below, so both sides of the link are set before the save; the
+                // event is already tracked, so the save adds the ticket alone.
                 var ticket = new EventTicket()
                 {
                     Amount = request.Amount,
@@ -49,7 +50,6 @@ namespace Lanvolio.Events.Application.Requests.Events
                     Event = @event
                 };
                 @event.Tickets.Add(ticket);
-                repo.Add(@event);
                 var result = await repo.SaveAllAsync();
                 // The save count decides the outcome: a count of 0 gives the "Unable to create
                 // ticket" error, and any positive count gives the DTO.

@@ -1,3 +1,4 @@
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
@@ -27,6 +28,8 @@ public class CancelEventCommand : Command
                 return Error("invalid-state", UNKNOWN, message);
 
             var result = await UnitOfWork.CommitAsync(cancellationToken);
+            if (result.IsSuccessful)
+                await PublishNotification(new EventCancelledEvent(request, DateTime.Now, UserIdentity, @event), cancellationToken);
             return ToServiceResult(result);
         }
     }

@@ -5,7 +5,6 @@
 using System;
 using System.Threading.Tasks;
 using FluentValidation;
-using Lanvolio.Configuration.DTO.Results;
 using Lanvolio.Events.Contracts.Database;
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Utility.DTO.Results;

@@ -6,7 +6,7 @@
 using FluentValidation;
 using Lanvolio.Events.Contracts.Database;
 using Lanvolio.Events.Models.DTO;
-using Lanvolio.Models.Events.Entities;
+using Lanvolio.Events.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 using Lanvolio.Utility.Services;

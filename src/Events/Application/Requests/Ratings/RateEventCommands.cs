@@ -1,5 +1,6 @@
 using FluentValidation;
 using Lanvolio.Events.Models.Entities;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
@@ -12,7 +13,7 @@ public class RateEventCommand : ICommand
     public int Rating { get; set; }
 }
 
-public class RateEventCommandHandler : ICommandHandler<RateEventCommand>
+public class RateEventCommandHandler : HandlerBase, ICommandHandler<RateEventCommand>
 {
     public async Task<IResult> Handle(RateEventCommand request, CancellationToken cancellationToken)
     {
@@ -26,7 +27,7 @@ public class RateEventCommandHandler : ICommandHandler<RateEventCommand>
         if (!success)
             return Error<Guid>("error_encountered", UNKNOWN, error);
 
-        _ = await UnitOfWork.EventMetricsRepository.AddAsync(new EventMetrics()
+        _ = await UnitOfWork.EventMetricsRepository.AddAsync(new EventRating()
         {
             EventId = request.EventId,
             MetricName = MetricName.Rating.ToString(),
@@ -50,7 +51,7 @@ public class RateEventCenterCommand : ICommand
     public int Rating { get; set; }
 }
 
-public class RateEventCenterCommandHandler : ICommandHandler<RateEventCenterCommand>
+public class RateEventCenterCommandHandler : HandlerBase, ICommandHandler<RateEventCenterCommand>
 {
     public async Task<IResult> Handle(RateEventCenterCommand request, CancellationToken cancellationToken)
     {
@@ -64,7 +65,7 @@ public class RateEventCenterCommandHandler : ICommandHandler<RateEventCenterComm
         if (!success)
             return Error<Guid>("error_encountered", UNKNOWN, error);
 
-        _ = await UnitOfWork.EventCentreMetricsRepository.AddAsync(new EventCentreMetric
+        _ = await UnitOfWork.EventCentreMetricsRepository.AddAsync(new EventCentreRating
         {
             EventCentreId = request.EventCenterId,
             MetricName = MetricName.Rating.ToString(),

@@ -1,9 +1,11 @@
 using FluentValidation;
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Models.Events.DTO;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
+using MediatR;
 
 namespace Lanvolio.Events.Application.Requests.Reactions;
 
@@ -11,6 +13,11 @@ public class ReactToEventCommand : Command<EventReactionSummaryDto>
 {
     public Guid EventId { get; set; }
     public ReactionType ReactionType { get; set; }
+
+    public class Validator : AbstractValidator<ReactToEventCommand>
+    {
+        public Validator() => RuleFor(x => x.ReactionType).IsInEnum();
+    }
 
     public class Handler(
         IUnitOfWork unitOfWork,
@@ -27,6 +34,7 @@ public class ReactToEventCommand : Command<EventReactionSummaryDto>
             _ = await UnitOfWork.EventReactionRepository.AddAsync(new()
             {
                 EventId = request.EventId,
+                UserId = UserIdentity.Id,
                 ReactionType = request.ReactionType
             });
 
@@ -42,7 +50,7 @@ public class ReactToEventCommand : Command<EventReactionSummaryDto>
 
 
             //Update that the event was liked
-            _ = AddMessage(new EventReactionEvent(request, User, DateTime.UtcNow, @event));
+            await AddMessage(new EventReactionEvent(request, UserIdentity, DateTime.UtcNow, @event));
             return Success(new EventReactionSummaryDto(@event.Id)
             {
                 Rank = position + 1,

@@ -1,11 +1,25 @@
 /*
- * The base class of the crew handlers written as partial classes.
+ * The base class of the crew handlers written as partial classes; a created crew's image is
+ * uploaded once the crew is saved.
  */
 using Lanvolio.Utility.Requests;
+using MediatR;
 
 namespace Lanvolio.Users.Application.Requests.Crews;
 
-public partial class CreateCrewCommand { public partial class Handler : HandlerBase; }
+public partial class CreateCrewCommand
+{
+    public partial class Handler : HandlerBase, INotificationHandler<CrewCreatedEvent>
+    {
+        public async Task Handle(CrewCreatedEvent notification, CancellationToken cancellationToken)
+        {
+            if (notification.Command.Image is null) return;
+            var upload = await Resolve<IFileUploader>().UploadAsync(notification.Command.Image, "crews", UploadMode.Image);
+            notification.Crew.ImageUrl = upload.ImageResult?.Url;
+            await db.SaveChangesAsync(cancellationToken);
+        }
+    }
+}
 
 public partial class UpdateCrewCommand { public partial class Handler : HandlerBase; }
 
