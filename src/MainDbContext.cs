@@ -33,6 +33,8 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
     public DbSet<Wallet> Wallets { get; set; }
     public DbSet<WalletTransaction> WalletTransactions { get; set; }
     public DbSet<TicketPurchase> TicketPurchases { get; set; }
+    public DbSet<PaymentChannel> PaymentChannels { get; set; }
+    public DbSet<Lanvolio.Application.Services.AppConfiguration> AppConfigurations { get; set; }
     public DbSet<EventAdvertPaymentType> EventAdvertPaymentTypes { get; set; }
     public DbSet<EventAdvertCoverageType> EventAdvertCoverageTypes { get; set; }
     public DbSet<EventComment> EventComments { get; set; }
@@ -75,6 +77,8 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
         modelBuilder.Entity<Role>().HasData(new Role { Id = Lanvolio.Events.Models.Enums.UserRole.EventContactList._, Name = "Event contact list", DateCreated = new DateTime(2026, 1, 1) });
         modelBuilder.Entity<RatingOption>().HasData(Enumerable.Range(1, 5).Select(i => new RatingOption
             { Id = new Guid($"00000000-0000-0000-0000-0000000000a{i}"), Name = $"{i} star{(i > 1 ? "s" : "")}", Value = i, Type = "Event" }));
+        // The one way to pay: by card through the payment gateway.
+        modelBuilder.Entity<PaymentChannel>().HasData(new PaymentChannel { Id = 1, Name = "Card", Provider = "paystack", Charge = 100 });
     }
 
     public async Task<int> SaveChangesAsync(INotification notification, CancellationToken cancellationToken = default)

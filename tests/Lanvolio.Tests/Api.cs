@@ -25,19 +25,19 @@ public class Api : WebApplicationFactory<Program>
     protected override void ConfigureWebHost(IWebHostBuilder builder) =>
         builder.UseSetting("ConnectionStrings:Default", "Host=localhost;Port=5432;Username=postgres;Database=lanvolio_tests");
 
-    public async Task<JsonElement> Post(string name, object body, string token = null)
-    {
-        var message = new HttpRequestMessage(HttpMethod.Post, $"/api/{name}") { Content = JsonContent.Create(body) };
-        return await Send(message, token);
-    }
+    public Task<JsonElement> Post(string name, object body, string token = null) => Post(CreateClient(), name, body, token);
+
+    /// <summary>The same call through another client, such as one of a host with other services.</summary>
+    public static async Task<JsonElement> Post(HttpClient client, string name, object body, string token = null) =>
+        await Send(client, new HttpRequestMessage(HttpMethod.Post, $"/api/{name}") { Content = JsonContent.Create(body) }, token);
 
     public async Task<JsonElement> PostForm(string name, MultipartFormDataContent form, string token = null) =>
-        await Send(new HttpRequestMessage(HttpMethod.Post, $"/api/{name}") { Content = form }, token);
+        await Send(CreateClient(), new HttpRequestMessage(HttpMethod.Post, $"/api/{name}") { Content = form }, token);
 
-    private async Task<JsonElement> Send(HttpRequestMessage message, string token)
+    private static async Task<JsonElement> Send(HttpClient client, HttpRequestMessage message, string token)
     {
         if (token != null) message.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
-        var response = await CreateClient().SendAsync(message);
+        var response = await client.SendAsync(message);
         return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
     }
 }

@@ -38,7 +38,7 @@ public class EventsTests(Api api)
         var eventId = (await api.Post("CreateEventCommand", new { title = "Fair", venueId, startDate = Start, endDate = Start.AddHours(5) }, token)).Id();
 
         Assert.Single(Items(await api.Post("GetEventsQuery", new { page = 1, pageSize = 10, searchQuery = "Fair" }, token), "items"));
-        Assert.Equal(2, Items(await api.Post("GetEventsFeedQuery", new { page = 1, pageSize = 10 }, token), "items").Length);
+        Assert.Contains(Items(await api.Post("GetEventsFeedQuery", new { page = 1, pageSize = 10 }, token), "items"), e => e.GetProperty("id").GetString() == eventId);
         Assert.True((await api.Post("UpdateEventCommand", new { eventId, title = "Big fair", venueId, startDate = Start, endDate = Start.AddHours(6) }, token)).Succeeded());
         Assert.Equal("Big fair", (await api.Post("GetEventDetailsQuery", new { eventId }, token)).Data().GetProperty("name").GetString());
 

@@ -17,6 +17,8 @@ public class EntryErrorException(string message) : LanvolioException(message, 40
 
 public class EntryNotFoundException(string message) : LanvolioException(message, 404);
 
+public class AccessDeniedException(string message) : LanvolioException(message, 403);
+
 public class NotFoundException(string message) : LanvolioException(message, 404);
 
 public class UnprocessableException(string message) : LanvolioException(message, 422);

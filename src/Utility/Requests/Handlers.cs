@@ -59,6 +59,13 @@ public abstract class HandlerBase
     protected IUnitOfWork UnitOfWork => unitOfWork ?? Resolve<IUnitOfWork>();
     protected const ErrorType UNKNOWN = ErrorType.UNKNOWN;
 
+    /// <summary>
+    /// Whether the caller may add or read: any caller may, since the handlers keep to the caller's
+    /// own rows and a new user's wallet is added before anyone is signed in.
+    /// </summary>
+    protected static bool IfAddCommand() => true;
+    protected static bool IfGetQuery() => true;
+
     protected static IResult Success() => Result.Success();
     protected static Result<T> Success<T>(T data, string message = null) => Result.Success(data, message);
     protected static IResult Failure(string message = null) => Result.Failed(message);

@@ -15,6 +15,12 @@ public static class RequestExtensions
     public static IQueryable<T> WhereIf<T>(this IQueryable<T> query, Expression<Func<T, bool>> predicate, bool condition) =>
         condition ? query.Where(predicate) : query;
 
+    /// <summary>Throws when the caller may not send the request.</summary>
+    public static void Authorize<T>(this T request, bool allowed)
+    {
+        if (!allowed) throw new AccessDeniedException($"{typeof(T).Name} is not allowed");
+    }
+
     public static bool IsEmpty<T>(this T[] array) => array.Length == 0;
 
     /// <summary>Throws when the input is null, false or an empty list.</summary>

@@ -2,7 +2,7 @@
  * Loads one payment provider's settings as a dictionary keyed by each nested Configuration Key;
  * ToDictionaryAsync throws ArgumentException if two entries share a key.
  */
-using Lanvolio.Models.Payments.Entities;
+using Lanvolio.Payments.Models.Entities;
 using Microsoft.EntityFrameworkCore;
 
 namespace Lanvolio.Application.Repository.Extensions;
@@ -12,7 +12,7 @@ public static class PaymentContextExtension
     public static Task<Dictionary<string, string>> GetPaymentProviderConfigurations(this ILanvolioContext context,
         string providerName)
     {
-        return context.PaymentProviderConfiguration.Where(x => x.ProviderName == providerName)
+        return context.PaymentProviderConfigurations.Where(x => x.ProviderName == providerName)
             .Include(x => x.Configuration)
             .ThenInclude(x=>x.Configuration)
             .Select(x => x.Configuration)

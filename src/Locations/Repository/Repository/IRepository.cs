@@ -15,6 +15,7 @@ public interface IRepository
     Task<T> GetAsync<T>(Expression<Func<T, bool>> predicate) where T : class;
     IQueryable<T> GetAllAsync<T>(Expression<Func<T, bool>> predicate) where T : class;
     Task RemoveAsync(Guid id);
+    void UpdateModel<T>(T entity) where T : class;
     Task<int> SaveChangesAsync();
 }
 
@@ -38,6 +39,8 @@ public class Repository(MainDbContext context) : IRepository
         entry.State = EntityState.Deleted;
         return Task.CompletedTask;
     }
+
+    public void UpdateModel<T>(T entity) where T : class => context.Set<T>().Update(entity);
 
     public Task<int> SaveChangesAsync() => context.SaveChangesAsync();
 }

@@ -6,8 +6,7 @@
  * SaveChangesAsync call. The event carries the command, a UTC timestamp and the caller's identity.
  */
 using Lanvolio.Application.Repository;
-using Lanvolio.Models.DTO;
-using Lanvolio.Models.Payments.Entities;
+using Lanvolio.Payments.Models.Entities;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Users.Requests.Users;
 using Lanvolio.Utility;
@@ -56,7 +55,7 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
             /// </summary>
             async Task INotificationHandler<UserRegisteredEvent>.Handle(UserRegisteredEvent notification, CancellationToken cancellationToken)
             {
-                var request = new CreateWalletCommand { UserId=notification.Notification.UserId };
+                var request = new CreateWalletCommand { UserId=notification.User.Id };
 
                 await Handle(request, cancellationToken);
             }

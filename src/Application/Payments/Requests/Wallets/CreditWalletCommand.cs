@@ -7,10 +7,8 @@
  */
 using FluentValidation;
 using Lanvolio.Application.Repository;
-using Lanvolio.Models.DTO;
-using Lanvolio.Models.Payments.Entities;
-using Lanvolio.Payments.Application.Services;
 using Lanvolio.Payments.Models.Entities;
+using Lanvolio.Payments.Application.Services;
 using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Enums;

@@ -7,8 +7,7 @@
 using FluentValidation;
 using Lanvolio.Application.Repository;
 using Lanvolio.Application.Services;
-using Lanvolio.Models.DTO;
-using Lanvolio.Models.Events.Entities;
+using Lanvolio.Events.Models.Entities;
 using Lanvolio.Payments.Application.Services;
 using Lanvolio.Payments.Models.Entities;
 using Lanvolio.Utility;

@@ -3,9 +3,8 @@
  * the database query rather than read from a stored field.
  */
 using Lanvolio.Application.Repository;
-using Lanvolio.Models.DTO;
 using Lanvolio.Models.Payments.DTO;
-using Lanvolio.Models.Payments.Entities;
+using Lanvolio.Payments.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 using Lanvolio.Utility.Services;

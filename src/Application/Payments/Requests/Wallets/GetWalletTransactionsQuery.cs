@@ -56,7 +56,7 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
                         DateCreated = x.DateCreated,
                         Description = x.Description
                     })
-                    .PaginatedListAsync(request.PageNumber, request.PageSize);
+                    .ToPaginatedListAsync(request.PageNumber, request.PageSize);
 
                 return PagedResult<WalletTransactionDto>.Success(data);
             }

@@ -1,4 +1,5 @@
-using Lanvolio.Payments.Application.Persistence;
+using Lanvolio.Locations.Repository.Repository;
+using Lanvolio.Events.Models.Entities;
 using Lanvolio.Payments.Application.Services.PaymentChannelService;
 using Lanvolio.Payments.Models.DTOs;
 using Lanvolio.Payments.Models.Entities;
@@ -8,7 +9,6 @@ using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Exceptions;
 using Lanvolio.Utility.Requests;
-using Lanvolio.Utility.Utils;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System;
@@ -25,7 +25,7 @@ public class BoostHangOutLocationCommandHandler(
 {
     public async Task<IResult> Handle(BoostEventCenterCommand request, CancellationToken cancellationToken)
     {
-        var eventCenterExists = await repository.ExistsAsync<EventCentreBoost>(x => x.Id == request.EventCentreId);
+        var eventCenterExists = await repository.ExistsAsync<EventCentre>(x => x.Id == request.EventCentreId);
 
         if(!eventCenterExists)
             throw new EntryErrorException($"Event Centre with Id {request.EventCentreId} does not exist");

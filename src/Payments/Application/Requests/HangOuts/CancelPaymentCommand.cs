@@ -1,4 +1,4 @@
-using Lanvolio.Payments.Application.Persistence;
+using Lanvolio.Locations.Repository.Repository;
 using Lanvolio.Payments.Application.Services.PaymentChannelService;
 using Lanvolio.Payments.Models.DTOs;
 using Lanvolio.Payments.Models.Entities;
@@ -7,7 +7,6 @@ using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Exceptions;
 using Lanvolio.Utility.Requests;
-using Lanvolio.Utility.Utils;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Lanvolio.Payments.Application.Persistence;
+using Lanvolio.Locations.Repository.Repository;
 using Lanvolio.Payments.Models.Entities;
 using Lanvolio.Payments.Models.Enums;
 using Lanvolio.Utility;

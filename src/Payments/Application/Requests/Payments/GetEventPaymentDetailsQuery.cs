@@ -1,7 +1,7 @@
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 using Microsoft.Extensions.Logging;
-using Lanvolio.Payments.Application.Contracts.Repository.Util;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Lanvolio.Models.Payments.DTO;
 using MediatR;
 using Lanvolio.Events.Services;

@@ -2,7 +2,7 @@ using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
 using Lanvolio.Payments.Models.Entities;
 using Microsoft.Extensions.Logging;
-using Lanvolio.Payments.Application.Contracts.Repository.Util;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Lanvolio.Payments.Application.Contracts.Services.View;
 
 namespace Lanvolio.Payments.Application.Requests.Payments;
@@ -26,7 +26,7 @@ public partial class GetPaymentHistoryQuery : IPaginatedQuery<PaginatedList<Paym
             catch(Exception e)
             {
                 _logger.GetPaymentHistoryException(e);
-                return Result.Error("Unable to get payment history");
+                return Result.Error<PaginatedList<PaymentHistoryDto>>("Unable to get payment history");
             }    
         }
     }

@@ -1,12 +1,11 @@
 using Lanvolio.Utility.Requests;
 using Lanvolio.Utility.DTO.Results;
 using MediatR;
-using Lanvolio.Payments.Application.Contracts.Repository.Util;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Microsoft.Extensions.Logging;
-using Lanvolio.Utility.Util;
 using Lanvolio.Models.Extensions;
 using Lanvolio.Payments.Models.Entities;
-using Lanvolio.Payments.Application.Contracts.Services;
+using Lanvolio.Payments.Application.Services.PaymentChannelService;
 using Lanvolio.Models.Payments.DTO;
 
 namespace Lanvolio.Payments.Application.Requests.Tickets;
@@ -31,14 +30,14 @@ public partial class BuyEventTicketCommandHandler : ICommandHandler<BuyEventTick
         var paymentCharge = await _paymentProcessor.GetPaymentChargesAsync(pChannel);
         if(paymentCharge <= 0) 
         {
-            return Result.Error("An errro occured while calculating service charge. Please try again later.");
+            return Result.Error<TicketPurchaseInfo>("An errro occured while calculating service charge. Please try again later.");
         }
 
         
         var channelName = await _paymentProcessor.GetChannelNameAsync(request.PaymentChannelId);
         if(String.IsNullOrEmpty(channelName)) 
         {
-            return Result.Error("An error occured while fetching payment channel. Please try again later");
+            return Result.Error<TicketPurchaseInfo>("An error occured while fetching payment channel. Please try again later");
         }
         
         var user = await _uow.UserRepository.GetUserByIdAsync(_currentUser.Id);

@@ -1,12 +1,11 @@
 using Lanvolio.Utility.Requests;
 using Lanvolio.Utility.DTO.Results;
 using MediatR;
-using Lanvolio.Payments.Application.Contracts.Repository.Util;
+using Lanvolio.Users.Application.Contracts.Repository.Util;
 using Microsoft.Extensions.Logging;
-using Lanvolio.Utility.Util;
 using Lanvolio.Models.Extensions;
 using Lanvolio.Models.Payments.DTO;
-using Lanvolio.Payments.Application.Contracts.Services;
+using Lanvolio.Payments.Application.Services.PaymentChannelService;
 
 namespace Lanvolio.Payments.Application.Requests.Tickets;
 public class ConfirmTicketPurchaseCommand : ICommand

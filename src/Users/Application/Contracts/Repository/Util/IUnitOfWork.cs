@@ -3,6 +3,7 @@
  * all of them.
  */
 using Lanvolio.Events.Models.Entities;
+using Lanvolio.Payments.Models.Entities;
 using Lanvolio.Users.Application.Contracts.Repository.Users;
 using Lanvolio.Users.Contracts.Database;
 using Lanvolio.Users.Data;
@@ -24,6 +25,8 @@ public interface IUnitOfWork
     IRepository<Ticket> TicketRepository { get; }
     IRepository<EventReminder> EventReminderRepository { get; }
     IRepository<Address> AddressRepository { get; }
+    IRepository<Payment> Payment { get; }
+    IRepository<TicketPurchase> TicketPurchase { get; }
     Task<int> SaveChangesAsync();
     Task<CommitResult> CommitAsync(CancellationToken cancellationToken = default);
 }
@@ -42,6 +45,8 @@ public class UnitOfWork(IApplicationDbContext db, IUserRepository userRepository
     public IRepository<Ticket> TicketRepository => work.Repository<Ticket>();
     public IRepository<EventReminder> EventReminderRepository => work.Repository<EventReminder>();
     public IRepository<Address> AddressRepository => work.Repository<Address>();
+    public IRepository<Payment> Payment => work.Repository<Payment>();
+    public IRepository<TicketPurchase> TicketPurchase => work.Repository<TicketPurchase>();
     public Task<int> SaveChangesAsync() => db.SaveChangesAsync(default);
 
     public async Task<CommitResult> CommitAsync(CancellationToken cancellationToken = default)

@@ -1,0 +1,33 @@
+/*
+ * Settings stored in the database by key, read with a default for a key that is not stored.
+ */
+using System.ComponentModel;
+using Microsoft.EntityFrameworkCore;
+
+namespace Lanvolio.Application.Services;
+
+public static class ConfigConstants
+{
+    public const string PaymentRef = "PaymentRef";
+}
+
+public class AppConfiguration
+{
+    public Guid Id { get; set; }
+    public string Key { get; set; }
+    public string Value { get; set; }
+}
+
+public interface IAppConfigurationService
+{
+    Task<T> GetConfigurationValueAsync<T>(string key, string defaultValue);
+}
+
+public class AppConfigurationService(MainDbContext context) : IAppConfigurationService
+{
+    public async Task<T> GetConfigurationValueAsync<T>(string key, string defaultValue)
+    {
+        var value = await context.AppConfigurations.Where(x => x.Key == key).Select(x => x.Value).FirstOrDefaultAsync();
+        return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value ?? defaultValue)!;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvolio.Utility.Enums;
+
+public static class Constants
+{
+    public static class WalletTransactionType
+    {
+        public const string Debit = "Debit";
+    }
+}
