@@ -81,14 +81,17 @@ public class AdministrationTests(Api api)
     {
         var token = await SignIn("crew@x.com");
         var members = new[] { await UsersTests.Register(api, "m1@x.com"), await UsersTests.Register(api, "m2@x.com") };
-        var form = new MultipartFormDataContent { { new StringContent("Stage"), "name" }, { new StringContent("builds stages"), "description" } };
+        var form = new MultipartFormDataContent { { new StringContent("Stage"), "name" }, { new StringContent("builds stages"), "description" },
+            { new ByteArrayContent([1]) { Headers = { ContentType = new("image/png") } }, "image", "crew.png" } };
         var crewId = (await api.PostForm("CreateCrewCommand", form, token)).Id();
 
         Assert.Equal(2, (await api.Post("AddCrewMembersCommand", new { crewId, memberIds = members }, token)).Data().GetArrayLength());
         Assert.Equal(404, (await api.Post("AddCrewMembersCommand", new { crewId = Guid.NewGuid(), memberIds = members }, token)).Status());
         Assert.True((await api.Post("DeleteCrewMembersCommand", new { crewId, memberIds = members[..1] }, token)).Succeeded());
         Assert.True((await api.Post("UpdateCrewCommand", new { crewId, name = "Lights" }, token)).Succeeded());
-        Assert.Equal("Lights", (await api.Post("GetCrewQuery", new { id = crewId }, token)).Data()[0].GetProperty("name").GetString());
+        var crew = (await api.Post("GetCrewQuery", new { id = crewId }, token)).Data()[0];
+        Assert.Equal("Lights", crew.GetProperty("name").GetString());
+        Assert.EndsWith(".png", crew.GetProperty("imageUrl").GetString());
 
         Assert.True((await api.Post("DeleteCrewCommand", new { crewIds = new[] { crewId } }, token)).Succeeded());
         Assert.Equal(0, (await api.Post("GetCrewQuery", new { id = crewId }, token)).Data().GetArrayLength());

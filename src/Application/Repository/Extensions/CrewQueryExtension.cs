@@ -2,7 +2,7 @@
  * Builds the crew list by chaining approval, authentication, status and engagement filters on the
  * Crew set, then projects the matches to CrewDto.
  */
-using Lanvolio.Models.Users.Entities;
+using Lanvolio.Users.Models.Entities;
 using Lanvolio.Users.Application.Requests.Crews;
 using Lanvolio.Users.DTO;
 using Lanvolio.Utility.Extensions;
@@ -18,7 +18,7 @@ public static class CrewQueryExtension
     {
         // A null request passes null to every filter; AsNoTracking keeps the entities read here
         // out of the change tracker.
-        var query = context.Crew
+        var query = context.Crews
             .Approved(request?.Status)
             .Authenticated(request?.Authenticate)
             .AsNoTracking();

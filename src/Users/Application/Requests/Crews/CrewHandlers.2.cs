@@ -2,6 +2,8 @@
  * The base class of the crew handlers written as partial classes; a created crew's image is
  * uploaded once the crew is saved.
  */
+using Lanvolio.Users.Models.Entities;
+using Lanvolio.Utility.Enums;
 using Lanvolio.Utility.Requests;
 using MediatR;
 
@@ -25,4 +27,13 @@ public partial class UpdateCrewCommand { public partial class Handler : HandlerB
 
 public partial class DeleteCrewCommand { public partial class Handler : HandlerBase; }
 
-public partial class GetCrewQuery { public partial class Handler : HandlerBase; }
+public partial class GetCrewQuery
+{
+    public ApprovalStatus? Status { get; set; }
+    public bool? Authenticate { get; set; }
+    public MaritalStatus? MaritalStatus { get; set; }
+    public EmploymentStatus? EmploymentStatus { get; set; }
+    public Engagement? Engagement { get; set; }
+
+    public partial class Handler : HandlerBase;
+}
