@@ -3,6 +3,7 @@
  */
 using Lanvolio.Events.Models.Entities;
 using Lanvolio.Models.Payments.DTO;
+using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Exceptions;
 using Microsoft.EntityFrameworkCore;
 
@@ -19,7 +20,7 @@ public class EventService(MainDbContext context) : IEventService
     {
         var ticket = await context.EventTickets.Include(x => x.Event)
                          .FirstOrDefaultAsync(x => x.Id == ticketTypeId && x.EventId == eventId)
-                     ?? throw new EntryNotFoundException("Event ticket not found");
+                     ?? throw new EntryNotFoundException(ErrorMessages.EVENT_TICKET_NOT_FOUND);
         return new EventPaymentDetailDto
         {
             EventId = eventId, EventName = ticket.Event.Name, TicketTypeId = ticketTypeId, TicketType = ticket.Name,

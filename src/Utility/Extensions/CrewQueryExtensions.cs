@@ -3,25 +3,26 @@
  */
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.Enums;
+using Lanvolio.Utility.Requests;
 
 namespace Lanvolio.Utility.Extensions;
 
 public static class CrewQueryExtensions
 {
     public static IQueryable<Crew> Approved(this IQueryable<Crew> query, ApprovalStatus? status) =>
-        status == null ? query : query.Where(x => x.Status == status);
+        query.WhereIf(x => x.Status == status, status != null);
 
     public static IQueryable<Crew> Authenticated(this IQueryable<Crew> query, bool? authenticated) =>
-        authenticated == null ? query : query.Where(x => x.IsAuthenticated == authenticated);
+        query.WhereIf(x => x.IsAuthenticated == authenticated, authenticated != null);
 
     public static IQueryable<Crew> Matches(this IQueryable<Crew> query, MaritalStatus? status) =>
-        status == null ? query : query.Where(x => x.MaritalStatus == status);
+        query.WhereIf(x => x.MaritalStatus == status, status != null);
 
     public static IQueryable<Crew> Matches(this IQueryable<Crew> query, EmploymentStatus? status) =>
-        status == null ? query : query.Where(x => x.EmploymentStatus == status);
+        query.WhereIf(x => x.EmploymentStatus == status, status != null);
 
     public static IQueryable<Crew> Matches(this IQueryable<Crew> query, Engagement? engagement) =>
-        engagement == null ? query : query.Where(x => x.Engagement == engagement);
+        query.WhereIf(x => x.Engagement == engagement, engagement != null);
 
     public static IQueryable<Crew> NotRestricted(this IQueryable<Crew> query) => query.Where(x => !x.IsRestricted);
 }

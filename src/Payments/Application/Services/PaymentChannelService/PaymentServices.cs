@@ -40,11 +40,13 @@ public class PaymentChannelService(MainDbContext context) : IPaymentChannelServi
 
     public Task<List<PaymentChannel>> GetCorporatePaymentChannelAsync() => context.PaymentChannels.ToListAsync();
 
-    public async Task<decimal> GetPaymentChargesAsync(string channelId) =>
-        int.TryParse(channelId, out var id) ? (await context.PaymentChannels.FindAsync(id))?.Charge ?? 0 : 0;
+    public async Task<decimal> GetPaymentChargesAsync(string channelId) => (await Find(channelId))?.Charge ?? 0;
 
-    public async Task<string> GetChannelNameAsync(string channelId) =>
-        int.TryParse(channelId, out var id) ? (await context.PaymentChannels.FindAsync(id))?.Name : null;
+    public async Task<string> GetChannelNameAsync(string channelId) => (await Find(channelId))?.Name;
+
+    /// <summary>The channel of an id sent as text, or null when there is none.</summary>
+    private async Task<PaymentChannel> Find(string channelId) =>
+        int.TryParse(channelId, out var id) ? await context.PaymentChannels.FindAsync(id) : null;
 }
 
 public interface IPaymentService
