@@ -54,7 +54,6 @@ public class PaymentsTests(Api api)
         Assert.Equal($"http://localhost:5000/checkout/{reference}?amount=2500", funded.GetProperty("paymentUrl").GetString());
         Assert.Equal("Payment has not been confirmed", (await api.Post("CreditWalletCommand", new { referenceNo = reference }, token)).GetProperty("message").GetString());
         Assert.Equal(0, Balance(await api.Post("GetWalletDetailsQuery", new { }, token)));
-        // Every funding is given the reference PMT1000, so only this test credits a wallet.
         Assert.True((await Api.Post(Paid(), "CreditWalletCommand", new { referenceNo = reference }, token)).Succeeded());
         Assert.True((await Api.Post(Paid(), "CreditWalletCommand", new { referenceNo = reference }, token)).Succeeded());
         Assert.Equal(2500, Balance(await api.Post("GetWalletDetailsQuery", new { }, token)));
@@ -72,6 +71,18 @@ public class PaymentsTests(Api api)
         Assert.False((await api.Post("ConfirmPaymentCommand", new { referenceNo = history[0].GetProperty("reference").GetString() }, token)).Succeeded());
         Assert.True((await api.Post("CancelPaymentCommand", new { paymentId = history[1].GetProperty("id").GetString() }, token)).Succeeded());
         Assert.Equal(2, (await api.Post("GetPaymentHistoryQuery", new { }, token)).Data().GetProperty("items")[1].GetProperty("status").GetInt32());
+    }
+
+    [Fact]
+    public async Task Each_funding_gets_its_own_reference_and_each_paid_credit_raises_the_balance()
+    {
+        var token = await SignIn("fund@x.com");
+        var first = (await api.Post("FundMyWalletCommand", new { amount = 2500 }, token)).Data().GetProperty("reference").GetString();
+        var second = (await api.Post("FundMyWalletCommand", new { amount = 800 }, token)).Data().GetProperty("reference").GetString();
+        Assert.NotEqual(first, second);
+        foreach (var referenceNo in new[] { first, second })
+            Assert.True((await Api.Post(Paid(), "CreditWalletCommand", new { referenceNo }, token)).Succeeded());
+        Assert.Equal(3300, Balance(await api.Post("GetWalletDetailsQuery", new { }, token)));
     }
 
     [Fact]

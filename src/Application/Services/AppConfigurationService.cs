@@ -1,5 +1,6 @@
 /*
- * Settings stored in the database by key, read with a default for a key that is not stored.
+ * Settings stored in the database by key, read with a default for a key that is not stored, and
+ * set for the context's next save.
  */
 using System.ComponentModel;
 using Microsoft.EntityFrameworkCore;
@@ -21,6 +22,7 @@ public class AppConfiguration
 public interface IAppConfigurationService
 {
     Task<T> GetConfigurationValueAsync<T>(string key, string defaultValue);
+    Task SetConfigurationValueAsync(string key, string value);
 }
 
 public class AppConfigurationService(MainDbContext context) : IAppConfigurationService
@@ -29,5 +31,11 @@ public class AppConfigurationService(MainDbContext context) : IAppConfigurationS
     {
         var value = await context.AppConfigurations.Where(x => x.Key == key).Select(x => x.Value).FirstOrDefaultAsync();
         return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value ?? defaultValue)!;
+    }
+
+    public async Task SetConfigurationValueAsync(string key, string value)
+    {
+        var setting = await context.AppConfigurations.FirstOrDefaultAsync(x => x.Key == key) ?? context.AppConfigurations.Add(new AppConfiguration { Key = key }).Entity;
+        setting.Value = value;
     }
 }

@@ -45,7 +45,8 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
 
                 var paymentProvider = _paymentProviderFactory.GetProvider("paystack");
                 // The reference is the text PMT followed by the integer read from configuration
-                // under ConfigConstants.PaymentRef. A stored value of 1005 gives PMT1005.
+                // under ConfigConstants.PaymentRef. A stored value of 1005 gives PMT1005, and 1006 is
+                // stored with the payment for the next funding.
                 var paymentRef = await _configurationService.GetConfigurationValueAsync<int>(ConfigConstants.PaymentRef, "1000");
 
                 var refId = "PMT" + paymentRef;
@@ -58,6 +59,7 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
                 };
 
                 _context.Payments.Add(payment);
+                await _configurationService.SetConfigurationValueAsync(ConfigConstants.PaymentRef, (paymentRef + 1).ToString());
 
                 // Missing profile values are replaced with default!, which for a string is null,
                 // so the provider can receive null names or a null phone number.
@@ -73,8 +75,8 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
 
                 var url = await paymentProvider.GetPaymentUrl(paymentInfo);
 
-                // The payment row added above is saved only after the provider returns a URL, so
-                // if GetPaymentUrl throws, no Payment is stored.
+                // The payment row and the next reference added above are saved only after the provider returns a URL, so
+                // if GetPaymentUrl throws, neither is stored.
                 await _context.SaveChangesAsync(cancellationToken);
 
                 var response = new FundWalletResponse
