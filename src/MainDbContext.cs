@@ -68,6 +68,10 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
     {
         modelBuilder.Entity<Role>().HasMany(role => role.Menus).WithMany();
         modelBuilder.Entity<Role>().HasMany(role => role.Permissions).WithMany();
+        // A centre's approvals and the users' links to a persona go with it; an event keeps its record.
+        modelBuilder.Entity<EventCentreApproval>().HasOne(approval => approval.EventCenter).WithMany(centre => centre.Approvals).OnDelete(DeleteBehavior.Cascade);
+        modelBuilder.Entity<UserPersona>().HasOne(link => link.Persona).WithMany().OnDelete(DeleteBehavior.Cascade);
+        modelBuilder.Entity<Event>().HasOne(e => e.EventCentre).WithMany().OnDelete(DeleteBehavior.SetNull);
         // The menus and permissions that roles are given; no request adds them.
         modelBuilder.Entity<RoleMenu>().HasData(new RoleMenu { Id = "users", Name = "Users" }, new RoleMenu { Id = "events", Name = "Events" });
         modelBuilder.Entity<RolePermission>().HasData(

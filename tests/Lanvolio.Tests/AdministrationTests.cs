@@ -77,6 +77,28 @@ public class AdministrationTests(Api api)
     }
 
     [Fact]
+    public async Task Menus_that_are_not_all_set_answer_the_failure()
+    {
+        var token = await SignIn("menus@x.com");
+        var roleId = (await api.Post("AddRoleCommand", new { name = "Usher" }, token)).Data().GetString();
+        var refused = await api.Post("SetRoleMenuCommand", new { roleId, menuIds = new[] { "users", "unknown" } }, token);
+        Assert.Equal((400, "Menu assignment failed"), (refused.Status(), refused.GetProperty("message").GetString()));
+    }
+
+    [Fact]
+    public async Task A_role_already_held_is_not_given_again()
+    {
+        var token = await SignIn("holder@x.com");
+        var userId = await UsersTests.Register(api, "held@x.com");
+        var held = (await api.Post("AddRoleCommand", new { name = "Marshal" }, token)).Data().GetString();
+        var added = (await api.Post("AddRoleCommand", new { name = "Steward" }, token)).Data().GetString();
+        Assert.True((await api.Post("SetUserRoleCommand", new { userId, roleIds = new[] { held } }, token)).Succeeded());
+        Assert.Equal("Error Assigning Role", (await api.Post("SetUserRoleCommand", new { userId, roleIds = new[] { held } }, token)).GetProperty("message").GetString());
+        Assert.True((await api.Post("SetUserRoleCommand", new { userId, roleIds = new[] { held, added } }, token)).Succeeded());
+        Assert.Equal(2, (await api.Post("GetUserRoleQuery", new { userId }, token)).Data().GetArrayLength());
+    }
+
+    [Fact]
     public async Task A_crew_is_created_given_two_members_loses_one_is_renamed_read_back_and_deleted()
     {
         var token = await SignIn("crew@x.com");

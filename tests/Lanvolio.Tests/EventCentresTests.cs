@@ -41,6 +41,28 @@ public class EventCentresTests(Api api)
     }
 
     [Fact]
+    public async Task Centres_that_were_approved_or_rejected_or_hold_events_and_personas_that_users_chose_are_deleted()
+    {
+        var userId = await UsersTests.Register(api, "inuse@x.com");
+        var token = (await UsersTests.Login(api, "inuse@x.com")).Data().GetProperty("accessToken").GetString();
+        var countryId = (await api.Post("AddCountryCommand", new { name = "Togo" })).Id();
+        var type = (await api.Post("AddEventCenterTypeCommand", new { name = "Patio" }, token)).Id();
+        foreach (var status in new[] { 1, 2 })
+        {
+            var centre = (await api.Post("CreateEventCenterCommand", new { name = $"Used {status}", address = "3 Rd", countryId, eventCenterTypes = new[] { type } }, token)).Id();
+            Assert.True((await api.Post("ApproveEventCenterCommand", new { eventCenterId = centre, status, remark = "seen" }, token)).Succeeded());
+            var start = DateTime.UtcNow.AddDays(1);
+            var eventId = (await api.Post("CreateEventCommand", new { title = "Held", venueId = centre, startDate = start, endDate = start }, token)).Id();
+            Assert.True((await api.Post("DeleteEventCenterCommand", new { id = centre }, token)).Succeeded());
+            Assert.Equal("Held", (await api.Post("GetEventDetailsQuery", new { eventId }, token)).Data().GetProperty("name").GetString());
+        }
+
+        var chosen = new[] { (await api.Post("CreatePersonaCommand", new { name = "Hikers" }, token)).Id(), (await api.Post("CreatePersonaCommand", new { name = "Readers" }, token)).Id() };
+        Assert.True((await api.Post("SetUserPersonaCommand", new { userId, personaIds = chosen }, token)).Succeeded());
+        Assert.True((await api.Post("DeletePersonaCommand", new { id = chosen[0] }, token)).Succeeded());
+    }
+
+    [Fact]
     public async Task Duplicates_and_unknown_ids_are_refused()
     {
         await api.Post("CreatePersonaCommand", new { name = "Gamers" });

@@ -69,6 +69,19 @@ public class EventsTests(Api api)
     }
 
     [Fact]
+    public async Task An_offline_event_without_a_venue_id_is_held_at_its_venue_saved_as_a_new_centre()
+    {
+        var token = await SignIn("venue@x.com");
+        var countryId = (await api.Post("AddCountryCommand", new { name = "Venueland" })).Id();
+        var stateId = (await api.Post("AddStateCommand", new { name = "Lagos", countryId })).Id();
+        var created = await api.Post("CreateEventCommand", new { title = "Expo", eventType = 0, venue = "Hall 7, Ikeja", stateId, startDate = Start, endDate = Start.AddHours(2) }, token);
+        Assert.Equal(201, created.Status());
+        var centre = Assert.Single(Items(await api.Post("GetEventCentersQuery", new { name = "Hall 7", pageSize = 10 }, token), "items"));
+        Assert.Equal((countryId, stateId), (centre.GetProperty("countryId").GetString(), centre.GetProperty("stateId").GetString()));
+        Assert.Equal(centre.GetProperty("id").GetString(), created.Data().GetProperty("eventCentreId").GetString());
+    }
+
+    [Fact]
     public async Task Unknown_ids_bad_ratings_and_repeated_cancels_and_deletes_are_refused()
     {
         var token = await SignIn("refused@x.com");

@@ -7,6 +7,7 @@ using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility;
 using Lanvolio.Utility.DTO.Results;
 using Lanvolio.Utility.Requests;
+using Lanvolio.Utility.Services;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
@@ -35,7 +36,7 @@ public class CreateEventCommand : CreateEventRequest, ICommand<EventDto>
 
 public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILogger<CommandHandler<CreateEventCommand, EventDto>> logger,
     IFileUploader fileUploader, IOptions<AppConfig> config,
-    IMediator mediator, IEventQueryService queryService)
+    IMediator mediator, IEventQueryService queryService, ICurrentUserProvider currentUser)
     : ICommandHandler<CreateEventCommand, EventDto>
 {
     public async Task<IResult<EventDto>> Handle(CreateEventCommand request, CancellationToken cancellationToken)
@@ -59,14 +60,16 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
                 cityId = request.CityId,
                 lgaId = request.LgaId
             };
-            var eventCenterInput = new CreateEventCenterCommand
+            var eventCenter = new EventCentre
             {
-                Name = venueRequest.venue, Address = venueRequest.venue, StateId = venueRequest.stateId, LgaId = venueRequest.lgaId,
+                CreatedBy = currentUser.GetUserId(), DateCreated = DateTime.UtcNow,
+                Name = venueRequest.venue, Address = venueRequest.venue, StateId = venueRequest.stateId, TownId = venueRequest.cityId, LgaId = venueRequest.lgaId,
                 CountryId = (await dbContext.Repository<State>().GetAsync(venueRequest.stateId ?? Guid.Empty))?.CountryId ?? Guid.Empty
             };
-            var response = await mediator.Send(eventCenterInput, cancellationToken);
+            await dbContext.Context.ValidateLocation(eventCenter.CountryId, eventCenter.StateId, eventCenter.LgaId, null);
+            await dbContext.Repository<EventCentre>().AddAsync(eventCenter);
 
-            request.VenueId = response.Data?.Id;
+            request.VenueId = eventCenter.Id;
         }
         else if (request.VenueId is not null)
         {

@@ -3,7 +3,6 @@
  * its current menus, the collection is cleared, the matching menus are added, and the save count
  * decides the result.
  */
-using System.Diagnostics;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
 using Microsoft.EntityFrameworkCore;
@@ -40,8 +39,6 @@ public partial class SetRoleMenuCommandHandler : MediatR.IRequestHandler<SetRole
 
     var menusUpdated = await Context.SaveChangesAsync(cancellationToken);
 
-    Debug.Assert(menusUpdated == request.MenuIds.Length);
-    
     // Success requires the written row count to equal the number of requested ids.
     return Results.SuccessWhen(menusUpdated, count => count == request.MenuIds.Length, "Menu assignment failed");
   } 

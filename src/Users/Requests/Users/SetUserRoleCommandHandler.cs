@@ -1,6 +1,6 @@
 /*
- * Assigns roles to an existing user. It loads the user by id, adds a user role per role id, saves, and
- * reports success only when the save writes at least one row.
+ * Assigns roles to an existing user. It loads the user by id, adds a user role per role id that the
+ * user does not hold yet, saves, and reports success only when the save writes at least one row.
  */
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
@@ -19,11 +19,13 @@ public partial class SetUserRoleCommandHandler : Utility.Requests.ICommandHandle
     if (user is null)
        return Result.NotFound("User not found");
 
-    Context.UserRoles.AddRange(request.RoleIds.Select(roleId => new UserRole { UserId = user.Id, RoleId = roleId }));
+    var heldRoleIds = await Context.UserRoles.Where(role => role.UserId == user.Id).Select(role => role.RoleId).ToListAsync(cancellationToken);
+    Context.UserRoles.AddRange(request.RoleIds.Except(heldRoleIds).Select(roleId => new UserRole { UserId = user.Id, RoleId = roleId }));
 
     var success = await Context.SaveChangesAsync(cancellationToken);
 
-    // An empty role id list writes zero rows, and the result carries the error message.
+    // If the user already holds every role given, or none is given, the save writes zero rows, and
+    // the result carries the error message.
     return Result.SuccessWhen(success, count => count > 0, "Error Assigning Role");
   }
 }
