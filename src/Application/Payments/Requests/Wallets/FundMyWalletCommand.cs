@@ -75,8 +75,8 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
 
                 var url = await paymentProvider.GetPaymentUrl(paymentInfo);
 
-                // The payment row and the next reference added above are saved only after the provider returns a URL, so
-                // if GetPaymentUrl throws, neither is stored.
+                // The payment row and the next reference added above are saved only after the provider
+                // returns a URL, so if GetPaymentUrl throws, neither is stored.
                 await _context.SaveChangesAsync(cancellationToken);
 
                 var response = new FundWalletResponse
