@@ -39,6 +39,8 @@ public class AdministrationTests(Api api)
         Assert.Equal("Bola", listed.GetProperty("firstName").GetString());
         Assert.Equal("Editor", listed.GetProperty("roles")[0].GetString());
 
+        var owner = (await api.Post("AddRoleCommand", new { name = "BusinessOwner" }, token)).Data().GetString();
+        Assert.True((await api.Post("SetUserRoleCommand", new { userId = id, roleIds = new[] { owner } }, token)).Succeeded());
         Assert.True((await api.Post("DeleteUserCommand", new { userId = id }, token)).Succeeded());
         Assert.Equal(404, (await api.Post("DeleteUserCommand", new { userId = id }, token)).Status());
         Assert.Equal(404, (await api.Post("UpdateUserCommand", new { userId = Guid.NewGuid() }, token)).Status());
@@ -48,6 +50,7 @@ public class AdministrationTests(Api api)
     public async Task A_password_reset_is_confirmed_only_with_the_mailed_code_and_the_new_password_signs_in()
     {
         var token = await SignIn("reset@x.com");
+        Assert.Equal(401, (await api.Post("ChangePasswordCommand", new { oldPassword = "wrong", newPassword = "Taken#1" }, token)).Status());
         Assert.True((await api.Post("ChangePasswordCommand", new { oldPassword = UsersTests.Password, newPassword = "Changed#1" }, token)).Succeeded());
         Assert.True((await api.Post("LoginCommand", new { userName = "reset@x.com", password = "Changed#1" })).Succeeded());
 
@@ -66,7 +69,9 @@ public class AdministrationTests(Api api)
         var token = await SignIn("roles@x.com");
         var roleId = (await api.Post("AddRoleCommand", new { name = "Manager" }, token)).Data().GetString();
         Assert.Equal(409, (await api.Post("AddRoleCommand", new { name = "manager" }, token)).Status());
+        Assert.True((await api.Post("AddRoleCommand", new { name = "Manage_" }, token)).Succeeded());
         Assert.True((await api.Post("UpdateRoleCommand", new { roleId, name = "Head", description = "runs things" }, token)).Succeeded());
+        Assert.True((await api.Post("SetRoleMenuCommand", new { roleId, menuIds = new[] { "users", "events" } }, token)).Succeeded());
         Assert.True((await api.Post("SetRoleMenuCommand", new { roleId, menuIds = new[] { "users", "events" } }, token)).Succeeded());
         Assert.True((await api.Post("SetRolePermissionCommand", new { roleId, permissionCode = new[] { "users.manage" } }, token)).Succeeded());
         var roles = (await api.Post("GetRolesQuery", new { name = "hea", page = 1, pageSize = 10 }, token)).Data().GetProperty("items");
@@ -103,19 +108,26 @@ public class AdministrationTests(Api api)
     {
         var token = await SignIn("crew@x.com");
         var members = new[] { await UsersTests.Register(api, "m1@x.com"), await UsersTests.Register(api, "m2@x.com") };
-        var form = new MultipartFormDataContent { { new StringContent("Stage"), "name" }, { new StringContent("builds stages"), "description" },
-            { new ByteArrayContent([1]) { Headers = { ContentType = new("image/png") } }, "image", "crew.png" } };
-        var crewId = (await api.PostForm("CreateCrewCommand", form, token)).Id();
+        async Task<string> CreateCrew(string name) => (await api.PostForm("CreateCrewCommand", new MultipartFormDataContent { { new StringContent(name), "name" },
+            { new StringContent("builds stages"), "description" }, { new ByteArrayContent([1]) { Headers = { ContentType = new("image/png") } }, "image", "crew.png" } }, token)).Id();
+        var crewId = await CreateCrew("Stage");
 
         Assert.Equal(2, (await api.Post("AddCrewMembersCommand", new { crewId, memberIds = members }, token)).Data().GetArrayLength());
+        var third = new[] { await UsersTests.Register(api, "m3@x.com"), Guid.NewGuid().ToString() };
+        var added = await api.Post("AddCrewMembersCommand", new { crewId, memberIds = third }, token);
+        Assert.Equal((true, 3), (added.Succeeded(), added.Data().GetArrayLength()));
         Assert.Equal(404, (await api.Post("AddCrewMembersCommand", new { crewId = Guid.NewGuid(), memberIds = members }, token)).Status());
         Assert.True((await api.Post("DeleteCrewMembersCommand", new { crewId, memberIds = members[..1] }, token)).Succeeded());
         Assert.True((await api.Post("UpdateCrewCommand", new { crewId, name = "Lights" }, token)).Succeeded());
+        Assert.Equal(404, (await api.Post("UpdateCrewCommand", new { crewId = Guid.NewGuid(), name = "Lights" }, token)).Status());
         var crew = (await api.Post("GetCrewQuery", new { id = crewId }, token)).Data()[0];
         Assert.Equal("Lights", crew.GetProperty("name").GetString());
         Assert.EndsWith(".png", crew.GetProperty("imageUrl").GetString());
 
         Assert.True((await api.Post("DeleteCrewCommand", new { crewIds = new[] { crewId } }, token)).Succeeded());
         Assert.Equal(0, (await api.Post("GetCrewQuery", new { id = crewId }, token)).Data().GetArrayLength());
+        var single = await CreateCrew("Sound");
+        Assert.True((await api.Post("DeleteCrewCommand", new { crewId = single }, token)).Succeeded());
+        Assert.Equal(0, (await api.Post("GetCrewQuery", new { id = single }, token)).Data().GetArrayLength());
     }
 }

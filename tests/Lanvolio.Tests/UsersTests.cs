@@ -61,7 +61,8 @@ public class UsersTests(Api api)
         await Register(api, "logout@x.com");
         var auth = (await Login(api, "logout@x.com")).Data();
         Assert.True((await api.Post("LogOutCommand", new { }, auth.GetProperty("accessToken").GetString())).Succeeded());
-        Assert.Equal(JsonValueKind.Null, (await api.Post("RefreshTokenCommand", new { refreshToken = auth.GetProperty("refreshToken").GetString() })).Data().ValueKind);
+        var refused = await api.Post("RefreshTokenCommand", new { refreshToken = auth.GetProperty("refreshToken").GetString() });
+        Assert.Equal((false, JsonValueKind.Null), (refused.Succeeded(), refused.Data().ValueKind));
     }
 
     [Fact]

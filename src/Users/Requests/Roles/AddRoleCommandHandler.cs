@@ -16,9 +16,9 @@ public partial class AddRoleCommandHandler  : IRequestHandler<AddRoleCommand, Re
 {
   public async Task<Result<Guid>> Handle(AddRoleCommand request, CancellationToken cancellationToken) {
     // ILike compares without regard to case, so "Admin" and "admin" count as the same name and
-    // give a conflict.
+    // give a conflict. The name's own \, % and _ are escaped, so they match only themselves.
     var roleExists = await Context.Roles
-      .AnyAsync(role => EF.Functions.ILike(role.Name, request.Name), cancellationToken);
+      .AnyAsync(role => EF.Functions.ILike(role.Name, request.Name.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_"), "\\"), cancellationToken);
 
     if (roleExists) 
       return Result.Conflict<Guid>($"{request.Name} role already exists");

@@ -1,7 +1,7 @@
 /*
  * Replaces a role's menus with the menus whose ids appear in the request. The role is loaded with
- * its current menus, the collection is cleared, the matching menus are added, and the save count
- * decides the result.
+ * its current menus, the collection is cleared, the matching menus are added and saved, and the
+ * number of menus the role then holds decides the result.
  */
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.DTO.Results;
@@ -25,7 +25,7 @@ public partial class SetRoleMenuCommandHandler : MediatR.IRequestHandler<SetRole
     if (role is null) 
       return Results.NotFound("Error assigning menu to Role");
     
-    // Requested ids with no matching menu are dropped without an error.
+    // Requested ids with no matching menu are dropped here; the count below then answers the failure.
     var menusForUpdate = await Context.RoleMenus
       .Where(menu => request.MenuIds.Contains(menu.Id))
       .Distinct()
@@ -37,9 +37,9 @@ public partial class SetRoleMenuCommandHandler : MediatR.IRequestHandler<SetRole
       role.Menus.Add(menu);
     }
 
-    var menusUpdated = await Context.SaveChangesAsync(cancellationToken);
+    await Context.SaveChangesAsync(cancellationToken);
 
-    // Success requires the written row count to equal the number of requested ids.
-    return Results.SuccessWhen(menusUpdated, count => count == request.MenuIds.Length, "Menu assignment failed");
+    // Success requires the role to hold one menu for each requested id.
+    return Results.SuccessWhen(role.Menus.Count, count => count == request.MenuIds.Length, "Menu assignment failed");
   } 
 }

@@ -59,21 +59,23 @@ public class AddUserCommandHandler(
         
         db.Users.Add(user);
         
-        mediator.Publish(new UserRegistrationConfirmedEvent()
-        {
-            UserId = user.Id,
-            UserName = user.UserName,
-            FirstName = user.FirstName,
-            LastName = user.LastName,
-            Email = user.Email,
-            PhoneNo = user.PhoneNo
-        }, cancellationToken);
-
         await user.SendEmailAsync(user.Notifications.CreateNewAccountMessage());
 
         cacheInvalidationService.ClearCache(new CacheEntityName(LanvolioEntityNames.Users));
 
-        return await db.SaveChangesAsync(cancellationToken) > 0
+        var saved = await db.SaveChangesAsync(cancellationToken) > 0;
+        if (saved)
+            await mediator.Publish(new UserRegistrationConfirmedEvent()
+            {
+                UserId = user.Id,
+                UserName = user.UserName,
+                FirstName = user.FirstName,
+                LastName = user.LastName,
+                Email = user.Email,
+                PhoneNo = user.PhoneNo
+            }, cancellationToken);
+
+        return saved
             ? Result<Guid>.Success(user.Id)
             : Result<Guid>.Failure(Errors.Messages.ProblemSavingToDatabase);
     }

@@ -23,7 +23,7 @@ public class ChangePasswordCommandHandler(
     {
         var user = await authenticationService.GetCurrentUser();
 
-        if (user is null)
+        if (user is null || !authenticationService.VerifyPassword(user, request.OldPassword))
         {
             throw new AuthenticationException(Errors.Messages.AuthenticationFailed);
         }

@@ -45,9 +45,12 @@ public class DeleteUserCommandHandler(
         {
             user.IsDeleted = true;
             var business = db.Businesss.FirstOrDefault(c => c.UserId == user.Id);
-            business.IsActive = false;
-            business.Permanence = request.Reason;
-            business.DateDisabled = DateTime.Now;
+            if (business is not null)
+            {
+                business.IsActive = false;
+                business.Permanence = request.Reason;
+                business.DateDisabled = DateTime.Now;
+            }
         }
 
         user.IsActive = false;

@@ -51,8 +51,8 @@ public class AddCrewMembersCommand : Utility.Requests.Command<List<CrewMemberDto
       Messenger.Publish(new CrewMemberAddedEvent(UserIdentity, request, DateTime.UtcNow));
       
       // The list comes from the whole crew after the save, so it includes members who belonged to
-      // the crew before this command.
-      return Result.SuccessWhen(success, list => list.Count == request.MemberIds.Length, crew.Members.Map());
+      // the crew before this command; every matched user must be among them.
+      return Result.SuccessWhen(success, list => membersToAdd.All(member => list.Exists(added => added.MemberId == member.Id.ToString())), crew.Members.Map());
     }
   }
 }

@@ -15,6 +15,7 @@ namespace Lanvolio.Users.Application.Requests.Crews
         {
             public async Task<Utility.DTO.Results.IResult> Handle(DeleteCrewCommand request, CancellationToken cancellationToken)
             {
+                request.CrewIds ??= request.CrewId is Guid crewId ? [crewId] : [];
                 var crews = await db.Crews.Where(p => request.CrewIds.Contains(p.Id)).ToListAsync(cancellationToken);
                 if (crews.Count > 0)
                 {

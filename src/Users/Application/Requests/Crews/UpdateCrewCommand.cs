@@ -20,7 +20,7 @@ namespace Lanvolio.Users.Application.Requests.Crews
                     crew.Name = request.Name;
                     await db.SaveChangesAsync(cancellationToken);
                 }
-                return Success();
+                return crew != null ? Success() : Utility.DTO.Results.Result.NotFound("Could not find crew");
             }
         }
     }

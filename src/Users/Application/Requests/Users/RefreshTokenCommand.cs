@@ -20,7 +20,8 @@ namespace Lanvolio.Users.Application.Requests.Users
                 if (token != null)
                 {
                     var refreshedToken = await userService.RefreshToken(token.User, request.RefreshToken);
-                    return Success(refreshedToken.Data);
+                    if (refreshedToken.Success)
+                        return Success(refreshedToken.Data);
                 }
                 return Failure<AuthResponse>(Constants.Validation.Token.INVALID_TOKEN);
             }

@@ -26,13 +26,10 @@ public partial class SendRegistrationConfirmationCodeCommand : Command
             {
                 var confirmationCode = CodeGenerator.GenerateCode(request.UserId.ToString(), _codeGenSetting);
                 
-                if(!await _accountService.SendConfirmationCodeAsync(user, confirmationCode)) 
-                {
-                    Task.Run(async () => {
-                        await _accountService.SendConfirmationCodeAsync(user, confirmationCode);
-                    },cancellationToken);
-                }
-                return Result.SuccessWithMessage($"Confirmation cod sent to '{user.Email}'");
+                // A failed first send is tried once more; if that fails too, the error below is answered.
+                if(await _accountService.SendConfirmationCodeAsync(user, confirmationCode)
+                    || await _accountService.SendConfirmationCodeAsync(user, confirmationCode))
+                    return Result.SuccessWithMessage($"Confirmation cod sent to '{user.Email}'");
             }
             catch(Exception e) 
             {

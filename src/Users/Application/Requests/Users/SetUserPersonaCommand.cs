@@ -22,6 +22,7 @@ public partial class SetUserPersonaCommand : ICommand
                 return Result.NotFound("User not found.");
             }
             
+            var saved = false;
             try
             {   
                 List<Persona> personaList = new(request.PersonaIds.Length);
@@ -41,7 +42,7 @@ public partial class SetUserPersonaCommand : ICommand
                 user.SetPersonas(personaList);
                 user.AccountStatus = AccountStatus.Active;
 
-                return Result.Success(await _uow.SaveChangesAsync() > 0);
+                return Result.Success(saved = await _uow.SaveChangesAsync() > 0);
             }
             catch(Exception e) 
             {   
@@ -49,7 +50,7 @@ public partial class SetUserPersonaCommand : ICommand
             }
             finally 
             {
-                if(user.AccountStatus is  AccountStatus.Active)
+                if(saved && user.AccountStatus is  AccountStatus.Active)
                 {
                     _logger.LogInformation("{user} user account activated.", user.UserName);
                 }
