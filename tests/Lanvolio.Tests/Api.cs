@@ -25,6 +25,13 @@ public class Api : WebApplicationFactory<Program>
     protected override void ConfigureWebHost(IWebHostBuilder builder) =>
         builder.UseSetting("ConnectionStrings:Default", "Host=localhost;Port=5432;Username=postgres;Database=lanvolio_tests");
 
+    /// <summary>What the program stored, read straight from its database.</summary>
+    public T Read<T>(Func<MainDbContext, T> read)
+    {
+        using var scope = Services.CreateScope();
+        return read(scope.ServiceProvider.GetRequiredService<MainDbContext>());
+    }
+
     public Task<JsonElement> Post(string name, object body, string token = null) => Post(CreateClient(), name, body, token);
 
     /// <summary>The same call through another client, such as one of a host with other services.</summary>

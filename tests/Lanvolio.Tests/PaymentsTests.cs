@@ -58,17 +58,22 @@ public class PaymentsTests(Api api)
         Assert.True((await Api.Post(Paid(), "CreditWalletCommand", new { referenceNo = reference }, token)).Succeeded());
         Assert.Equal(2500, Balance(await api.Post("GetWalletDetailsQuery", new { }, token)));
         Assert.Equal("CR", Assert.Single((await api.Post("GetWalletTransactionsQuery", new { pageSize = 10 }, token)).Data().GetProperty("items").EnumerateArray()).GetProperty("drCr").GetString());
+        Assert.Empty((await api.Post("GetWalletTransactionsQuery", new { pageSize = 10, toDate = DateTime.UtcNow.AddDays(-1) }, token)).Data().GetProperty("items").EnumerateArray());
+        Assert.Equal("Credit", api.Read(db => db.WalletTransactions.Single(t => t.ReferenceNo == reference).TransactionType));
 
         var (eventId, ticketTypeId, centre) = await EventAndCentre("Stand", token);
         var details = (await api.Post("GetEventPaymentDetailsQuery", new { eventId, ticketTypeId, ticketCount = 2 }, token)).Data();
         Assert.Equal((600m, 1), (details.GetProperty("totalAmount").GetDecimal(), details.GetProperty("availablePaymentChannels").GetArrayLength()));
         var ticket = (await api.Post("BuyEventTicketCommand", new { eventId, ticketTypeId, ticketCount = 2, paymentChannelId = "1" }, token)).Data();
+        Assert.Equal(700, api.Read(db => db.TicketPurchases.Single(t => t.ReferenceNo == ticket.GetProperty("referenceNo").GetString()).TotalChargeAmount));
         Assert.False((await api.Post("ConfirmTicketPurchaseCommand", new { referenceNo = ticket.GetProperty("referenceNo").GetString() }, token)).Succeeded());
         Assert.Contains("amount=700", (await api.Post("BoostEventCenterCommand", new { eventCentreId = centre, paymentChannelId = 1, amount = 700 }, token)).Data().GetString());
 
         var history = (await api.Post("GetPaymentHistoryQuery", new { }, token)).Data().GetProperty("items").EnumerateArray().ToArray();
         Assert.Equal(2, history.Length);
         Assert.False((await api.Post("ConfirmPaymentCommand", new { referenceNo = history[0].GetProperty("reference").GetString() }, token)).Succeeded());
+        Assert.False((await api.Post("ConfirmEventCenterBoostPurchaseCommand", new { referenceNo = history[0].GetProperty("reference").GetString() }, token)).Succeeded());
+        Assert.Equal(404, (await api.Post("CancelPaymentCommand", new { paymentId = history[0].GetProperty("id").GetString() }, await SignIn("other@x.com"))).Status());
         Assert.True((await api.Post("CancelPaymentCommand", new { paymentId = history[1].GetProperty("id").GetString() }, token)).Succeeded());
         Assert.Equal(2, (await api.Post("GetPaymentHistoryQuery", new { }, token)).Data().GetProperty("items")[1].GetProperty("status").GetInt32());
     }
@@ -94,8 +99,10 @@ public class PaymentsTests(Api api)
         var ticket = (await api.Post("BuyEventTicketCommand", new { eventId, ticketTypeId, ticketCount = 1, paymentChannelId = "1" }, token)).Data();
         Assert.True((await Api.Post(paid, "ConfirmTicketPurchaseCommand", new { referenceNo = ticket.GetProperty("referenceNo").GetString() }, token)).Succeeded());
         await Api.Post(paid, "BoostEventCenterCommand", new { eventCentreId = centre, paymentChannelId = 1, amount = 700 }, token);
-        var boost = (await api.Post("GetPaymentHistoryQuery", new { }, token)).Data().GetProperty("items")[0].GetProperty("reference").GetString();
+        var payment = (await api.Post("GetPaymentHistoryQuery", new { }, token)).Data().GetProperty("items")[0];
+        var boost = payment.GetProperty("reference").GetString();
         Assert.True((await Api.Post(paid, "ConfirmPaymentCommand", new { referenceNo = boost }, token)).Succeeded());
+        Assert.False((await api.Post("CancelPaymentCommand", new { paymentId = payment.GetProperty("id").GetString() }, token)).Succeeded());
         Assert.True((await Api.Post(paid, "ConfirmEventCenterBoostPurchaseCommand", new { referenceNo = boost }, token)).Succeeded());
     }
 

@@ -5,5 +5,6 @@ public static class Constants
     public static class WalletTransactionType
     {
         public const string Debit = "Debit";
+        public const string Credit = "Credit";
     }
 }

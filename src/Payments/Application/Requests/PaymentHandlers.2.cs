@@ -16,7 +16,6 @@ using Lanvolio.Utility.Exceptions;
 using Lanvolio.Utility.Services;
 using MediatR;
 using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Options;
 
 namespace Lanvolio.Payments.Application.Requests.Payments
 {
@@ -47,17 +46,10 @@ namespace Lanvolio.Payments.Application.Requests.Payments
 
 namespace Lanvolio.Payments.Application.Requests.Tickets
 {
-    /// <summary>The one price of a ticket, from the "TicketTypeSetting" section of appsettings.</summary>
-    public class TicketTypeSetting
-    {
-        public decimal PricePerUnit { get; set; }
-    }
-
     public partial class BuyEventTicketCommandHandler(IUnitOfWork _uow, IPaymentChannelService _paymentProcessor,
-        ICurrentUserProvider currentUser, IOptions<TicketTypeSetting> ticketTypeSetting)
+        ICurrentUserProvider currentUser, IEventService _eventService)
     {
         private UserIdentity _currentUser => currentUser.GetIdentity();
-        private TicketTypeSetting TicketTypeSetting => ticketTypeSetting.Value;
     }
 
     public partial class ConfirmTicketPurchaseCommandHandler(IUnitOfWork uow, IPaymentProviderFactory providers,

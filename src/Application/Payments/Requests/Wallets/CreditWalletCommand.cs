@@ -72,7 +72,7 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
                     Amount = creditedPayment.Amount,
                     WalletId = wallet.Id,
                     DrCr = "CR",
-                    TransactionType = Constants.WalletTransactionType.Debit,
+                    TransactionType = Constants.WalletTransactionType.Credit,
                     ReferenceNo = request.ReferenceNo,
                 };
 

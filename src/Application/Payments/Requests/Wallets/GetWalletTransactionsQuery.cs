@@ -47,6 +47,8 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
                                                                    && (request.WalletId == null || x.WalletId == request.WalletId)
                                                                    && (request.Description == null || x.Description.Contains(request.Description))
                                                                    && (request.DrCr == null || x.DrCr == request.DrCr)
+                                                                   && (request.FromDate == null || x.DateCreated >= request.FromDate)
+                                                                   && (request.ToDate == null || x.DateCreated <= request.ToDate)
                                                                    && !x.IsDeleted && !x.Wallet.IsDeleted)
                     .OrderByDescending(o => o.DateCreated)
                     .Select(x => new WalletTransactionDto

@@ -1,4 +1,5 @@
 using Lanvolio.Locations.Repository.Repository;
+using Lanvolio.Payments.Application.Services;
 using Lanvolio.Payments.Application.Services.PaymentChannelService;
 using Lanvolio.Payments.Models.DTOs;
 using Lanvolio.Payments.Models.Entities;
@@ -21,13 +22,17 @@ public class ConfirmEventCenterBoostPurchaseCommand : ICommand
     public string ReferenceNo { get; set; } = string.Empty;
 }
 
-public class ConfirmEventCenterBoostPurchaseCommandHandler(IRepository repository, IPaymentService _paymentService) : ICommandHandler<ConfirmEventCenterBoostPurchaseCommand>
+public class ConfirmEventCenterBoostPurchaseCommandHandler(IRepository repository, IPaymentService _paymentService, IPaymentProviderFactory providers) : ICommandHandler<ConfirmEventCenterBoostPurchaseCommand>
 {
     public async Task<IResult> Handle(ConfirmEventCenterBoostPurchaseCommand request, CancellationToken cancellationToken)
     {
         var eventCentreBoostPurchase = await repository.GetAsync<EventCentreBoostPurchase>(x => x.ReferenceNo == request.ReferenceNo);
         if(eventCentreBoostPurchase == null)
             throw new EntryNotFoundException($"Event Centre's Boost Purchase with reference number {request.ReferenceNo} does not exist");
+
+        var payment = await repository.GetAsync<Payment>(x => x.Reference == request.ReferenceNo);
+        if (!await providers.GetProvider("paystack").IsPaymentValid(payment.Reference, payment.Amount))
+            throw new EntryErrorException("Payment has not been confirmed");
 
         eventCentreBoostPurchase.Status = PaymentStatus.Success;
 

@@ -40,6 +40,8 @@ public partial class BuyEventTicketCommandHandler : ICommandHandler<BuyEventTick
             return Result.Error<TicketPurchaseInfo>("An error occured while fetching payment channel. Please try again later");
         }
         
+        var ticketPrice = await _eventService.GetEventPaymentDetailsAsync(request.EventId, request.TicketTypeId, request.TicketCount);
+
         var user = await _uow.UserRepository.GetUserByIdAsync(_currentUser.Id);
         
         var newTicket = new TicketPurchase
@@ -49,7 +51,7 @@ public partial class BuyEventTicketCommandHandler : ICommandHandler<BuyEventTick
             Customer = $"{user.FirstName} {user.LastName}",
             TicketTypeId = request.TicketTypeId,
             TicketCount = request.TicketCount,
-            TotalChargeAmount = request.TicketCount * TicketTypeSetting.PricePerUnit
+            TotalChargeAmount = ticketPrice.TotalAmount + paymentCharge
         };
 
         await _uow.TicketPurchase.AddAsync(newTicket);
