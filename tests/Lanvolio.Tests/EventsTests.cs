@@ -41,6 +41,8 @@ public class EventsTests(Api api)
         Assert.Contains(Items(await api.Post("GetEventsFeedQuery", new { page = 1, pageSize = 10 }, token), "items"), e => e.GetProperty("id").GetString() == eventId);
         Assert.True((await api.Post("UpdateEventCommand", new { eventId, title = "Big fair", venueId, startDate = Start, endDate = Start.AddHours(6) }, token)).Succeeded());
         Assert.Equal("Big fair", (await api.Post("GetEventDetailsQuery", new { eventId }, token)).Data().GetProperty("name").GetString());
+        Assert.True((await api.Post("UpdateEventCommand", new { eventId, title = "Big fair", venueId, startDate = Start, endDate = Start.AddHours(6), totalTickets = 50 }, token)).Succeeded());
+        Assert.Equal(50, (await api.Post("GetEventInsightQuery", new { eventId }, token)).Data().GetProperty("remainingTicketCount").GetInt32());
 
         var ticketId = (await api.Post("AddEventTicketTypeCommand", new { eventId, name = "VIP", amount = 50, quantity = 10 }, token)).Id();
         Assert.True((await api.Post("UpdateEventTicketTypeCommand", new { ticketId, name = "VVIP", amount = 80, quantity = 5 }, token)).Succeeded());
@@ -65,6 +67,8 @@ public class EventsTests(Api api)
         Assert.Contains(UsersTests.Outbox(), m => m.StartsWith("To: guest@x.com\n"));
 
         Assert.True((await api.Post("CancelEventCommand", new { eventId, reason = "Rain" }, token)).Succeeded());
+        Assert.True((await api.Post("UpdateEventCommand", new { eventId, title = "Rained off", venueId, startDate = Start, endDate = Start.AddHours(6) }, token)).Succeeded());
+        Assert.Equal(1, (await api.Post("GetEventDetailsQuery", new { eventId }, token)).Data().GetProperty("status").GetInt32());
         Assert.True((await api.Post("DeleteEventCommand", new { eventId = online.Id() }, token)).Succeeded());
     }
 
@@ -89,6 +93,8 @@ public class EventsTests(Api api)
         var eventId = (await api.Post("CreateEventCommand", new { title = "Gig", eventType = 1, startDate = Start, endDate = Start.AddHours(1) }, token)).Id();
 
         Assert.Equal("Invalid Event Id", (await api.Post("RateEventCommand", new { eventId = unknown, rating = 3 }, token)).GetProperty("message").GetString());
+        Assert.Equal(404, (await api.Post("GetEventDetailsQuery", new { eventId = unknown }, token)).Status());
+        Assert.False((await api.Post("UpdateEventCommand", new { eventId, title = "Gig", eventType = 1, addressId = unknown, startDate = Start, endDate = Start.AddHours(1) }, token)).Succeeded());
         Assert.False((await api.Post("RateEventCommand", new { eventId, rating = 9 }, token)).Succeeded());
         Assert.False((await api.Post("RateEventCenterCommand", new { eventCenterId = unknown, rating = 3 }, token)).Succeeded());
         Assert.False((await api.Post("ReactToEventCommand", new { eventId = unknown }, token)).Succeeded());

@@ -108,11 +108,12 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
 
         var imageUrl = uploadResult.ImageResult is null ? config.Value.BaseUrl + @"/images/default.png" : uploadResult.ImageResult.Url;
 
-        var entity = Event.Create(eventId, request.Title, request.Description, request.StartDate, request.EndDate, request.Venue, request.StateId, request.CityId,
-            request.LgaId, request.FundingType, request.Amount, request.TicketTypes?.Length ?? 0, request.EventType, imageUrl).Data!;
+        var created = Event.Create(eventId, request.Title, request.Description, request.StartDate, request.EndDate, request.Venue, request.StateId, request.CityId,
+            request.LgaId, request.FundingType, request.Amount, request.TicketTypes?.Length ?? 0, request.EventType, imageUrl);
+        if (!created.Succeeded) return Result.Failed<EventDto>(created.Message);
 
-        if (entity is not null)
-            entity.EventCentreId = request.EventType is Models.Enums.EventType.Online ? null : request.VenueId;
+        var entity = created.Data!;
+        entity.EventCentreId = request.EventType is Models.Enums.EventType.Online ? null : request.VenueId;
 
         if (request.TicketTypes is not null)
             entity.Tickets = request.TicketTypes.Select(x => EventTicket.New(eventId, x.Name, x.Description, x.Amount, true).Data!)

@@ -185,6 +185,9 @@ public class UpdateEventCommandHandler(IFileUploader fileUploader) : HandlerBase
                 }, true),
             };
 
+            if (contactAddress is null)
+                return Error<EventDto>("invalid-address", UNKNOWN, "invalid address id");
+
             @event.GroupClassId = request.GroupClassId;
             @event.EventCentreId = request.VenueId;
             @event.AddressId = contactAddress.Id;
@@ -193,7 +196,7 @@ public class UpdateEventCommandHandler(IFileUploader fileUploader) : HandlerBase
             @event.Latitude = request.Latitude ?? contactAddress?.CenterLat ?? eventCenter?.CenterLat ?? 0;
             @event.Longitude = request.Longitude ?? contactAddress?.CenterLong ?? eventCenter?.CenterLong ?? 0;
             @event.Type = request.EventType;
-            @event.Status = EventStatus.Upcoming;
+            @event.Status = @event.Status == EventStatus.Cancelled ? EventStatus.Cancelled : EventStatus.Upcoming;
             @event.StartDate = request.StartDate;
             @event.EndDate = request.EndDate;
             @event.Venue = request.Venue;
@@ -214,7 +217,7 @@ public class UpdateEventCommandHandler(IFileUploader fileUploader) : HandlerBase
             
             @event.RemainingTicketCount = request.TotalTickets is null
                 ? @event.RemainingTicketCount
-                : @event.RemainingTicketCount + (request.TotalTickets - previousTotalTickets ?? 0);
+                : (@event.RemainingTicketCount ?? 0) + (request.TotalTickets - (previousTotalTickets ?? 0));
 
             var dbResult = await UnitOfWork.CommitAsync(cancellationToken);
             return dbResult.IsSuccessful switch

@@ -18,7 +18,7 @@ public class GetEventDetailsQuery(Guid eventId) : IQuery<EventDto>
         {
             var dto = await queryService.GetEventDto(request.EventId);
 
-            return Result.Success(dto!);
+            return dto is null ? Result.NotFound<EventDto>(ErrorMessages.EVENT_NOT_FOUND) : Result.Success(dto);
         }
     }
 }

@@ -48,7 +48,7 @@ public class ApproveEventCenterCommand : Command
             // returns the failure result and sends no notification.
             if (saveResult > 0)
             {
-                publisher.NotifyAsync(new EventCentreApproved(eventCenter,eventCenterApprovalEntity, DateTime.Now, Claims.Id));
+                await publisher.NotifyAsync(new EventCentreApproved(eventCenter,eventCenterApprovalEntity, DateTime.Now, Claims.Id));
                 return Success();
             }
 

@@ -29,13 +29,14 @@ namespace Lanvolio.Events.Application.Requests.Events
             }
             eventRepository.Delete(evnt);
             var result = await eventRepository.SaveAllAsync() > 0;
-         
+            if (!result)
+                return ResultFactory.Error(ErrorMessages.SaveChangesFailedError);
             
-            // Each notification returned by PopDomainEvents is passed to the MediatR publisher
-            // with the request's cancellation token.
+            // Each notification returned by PopDomainEvents is awaited through the MediatR
+            // publisher with the request's cancellation token.
             foreach (var evt in evnt.PopDomainEvents())
             {
-                publisher.Publish(evt, cancellationToken);
+                await publisher.Publish(evt, cancellationToken);
             }
             return ResultFactory.Success();
         }
