@@ -61,12 +61,14 @@ public class LocationsTests(Api api)
     [Fact]
     public async Task Lgas_are_listed_by_state_updated_and_deleted()
     {
-        var stateId = await AddState("Ogun");
+        var countryId = await AddCountry("Ogun Land");
+        var stateId = (await api.Post("AddStateCommand", new { name = "Ogun", countryId })).Id();
         var lgaId = (await api.Post("AddLgaCommand", new { name = "Abeokuta", stateId })).Id();
 
         Assert.True((await api.Post("UpdateLgaCommand", new { lgaId, name = "Ijebu" })).Succeeded());
         var lga = Assert.Single((await api.Post("GetLgaQuery", new { stateId })).Data().EnumerateArray());
         Assert.Equal("Ijebu", lga.GetProperty("name").GetString());
+        Assert.Single((await api.Post("GetLgaQuery", new { countryId })).Data().EnumerateArray());
 
         Assert.True((await api.Post("DeleteLgaCommand", new { id = lgaId })).Succeeded());
         Assert.Empty((await api.Post("GetLgaQuery", new { stateId })).Data().EnumerateArray());

@@ -23,6 +23,7 @@ public class GetLgaQuery : IQuery<List<LgaDto>>
         {
             var filter = (System.Linq.Expressions.Expression<Func<Lga, bool>>)(x =>
             (request.StateId == null || x.StateId == request.StateId)
+            && (request.CountryId == null || x.State.CountryId == request.CountryId)
             );
 
             var lgas = await repository.GetAllAsync(filter)
