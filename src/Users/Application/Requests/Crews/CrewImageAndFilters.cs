@@ -1,6 +1,6 @@
 /*
  * The base class of the crew handlers written as partial classes; a created crew's image is
- * uploaded once the crew is saved.
+ * uploaded once the crew is saved; and the filters of the crew list.
  */
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.Enums;
