@@ -54,7 +54,7 @@ services.AddScoped(typeof(IUnitOfWork<>), typeof(UnitOfWork<>));
 services.AddScoped<Lanvolio.Locations.Repository.Repository.IRepository, Lanvolio.Locations.Repository.Repository.Repository>();
 services.AddScoped<LocationQueryService>();
 services.AddScoped<ILocationQueryService>(p => p.GetRequiredService<LocationQueryService>());
-services.AddScoped<IStateQueryServie>(p => p.GetRequiredService<LocationQueryService>());
+services.AddScoped<IStateQueryService>(p => p.GetRequiredService<LocationQueryService>());
 services.AddScoped<ILocalGovernmentQueryService>(p => p.GetRequiredService<LocationQueryService>());
 services.AddHttpContextAccessor();
 services.AddScoped<IPaymentProvider, Lanvolio.Stubs.CheckoutPaymentProvider>();

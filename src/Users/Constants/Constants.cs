@@ -29,7 +29,7 @@ public static class UserRoles
     public const string BusinessOwner = "BusinessOwner";
 }
 
-public static class Notifcations
+public static class Notifications
 {
     public static class Types
     {

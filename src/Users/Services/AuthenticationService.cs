@@ -17,7 +17,7 @@ public interface IAuthenticationService
     Task<User> GetCurrentUser();
     Task<User> GetUserById(Guid id);
     bool IsProfileCompleted(User user);
-    User SeedUserPasswordHas(User user, string password = null);
+    User SeedUserPasswordHash(User user, string password = null);
     User SetPassword(User user, string password);
     bool VerifyPassword(User user, string password);
 }
@@ -37,7 +37,7 @@ public class AuthenticationService(IApplicationDbContext db, ICurrentUserProvide
     public bool IsProfileCompleted(User user) =>
         new[] { user.FirstName, user.LastName, user.Email, user.PhoneNo }.All(v => !string.IsNullOrWhiteSpace(v));
 
-    public User SeedUserPasswordHas(User user, string password = null) => SetPassword(user, user.Password = password ?? user.Password ?? GeneratePassword(8));
+    public User SeedUserPasswordHash(User user, string password = null) => SetPassword(user, user.Password = password ?? user.Password ?? GeneratePassword(8));
 
     public User SetPassword(User user, string password)
     {

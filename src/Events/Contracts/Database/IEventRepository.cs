@@ -13,7 +13,7 @@ public interface IEventRepository
 {
     Task<Event> GetByIdAsync(Guid id);
     Task<EventTicket> GetTicketByIdAsync(Guid id);
-    Task<List<TicketTypeDto>> GetEventTicketTypesAsyc(Guid eventId);
+    Task<List<TicketTypeDto>> GetEventTicketTypesAsync(Guid eventId);
     void Add(Event @event);
     void Update(EventTicket ticket);
     void Delete(Event @event);
@@ -26,7 +26,7 @@ public class EventRepository(MainDbContext db) : IEventRepository
     public Task<Event> GetByIdAsync(Guid id) => db.Events.Include(x => x.Tickets).FirstOrDefaultAsync(x => x.Id == id);
     public Task<EventTicket> GetTicketByIdAsync(Guid id) => db.EventTickets.FirstOrDefaultAsync(x => x.Id == id);
 
-    public async Task<List<TicketTypeDto>> GetEventTicketTypesAsyc(Guid eventId) =>
+    public async Task<List<TicketTypeDto>> GetEventTicketTypesAsync(Guid eventId) =>
         (await db.EventTickets.Where(x => x.EventId == eventId).OrderBy(x => x.Name).ToListAsync()).Select(x => new TicketTypeDto(x)).ToList();
 
     public void Add(Event @event) => db.Events.Add(@event);

@@ -12,7 +12,7 @@ public interface ILocationQueryService
     Task<List<CountryDto>> GetCountries(string name, bool includeStates);
 }
 
-public interface IStateQueryServie
+public interface IStateQueryService
 {
     Task<bool> StateExists(Guid stateId);
 }
@@ -23,7 +23,7 @@ public interface ILocalGovernmentQueryService
     Task<bool> LgaExistsInState(Guid? lgaId);
 }
 
-public class LocationQueryService(MainDbContext context) : ILocationQueryService, IStateQueryServie, ILocalGovernmentQueryService
+public class LocationQueryService(MainDbContext context) : ILocationQueryService, IStateQueryService, ILocalGovernmentQueryService
 {
     public Task<List<CityDto>> GetCities(Guid? stateId, Guid? lgaId) =>
         context.Cities.Where(c => (stateId == null || c.StateId == stateId) && (lgaId == null || c.LocalGovernmentId == lgaId))

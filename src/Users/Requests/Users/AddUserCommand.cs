@@ -53,7 +53,7 @@ public class AddUserCommandHandler(
         
         user.ConfirmationCode = authenticationService.GenerateConfirmationCode();
         
-        user = authenticationService.SeedUserPasswordHas(user);
+        user = authenticationService.SeedUserPasswordHash(user);
         
         user.ProfileCompleteness = authenticationService.IsProfileCompleted(user);
         

@@ -59,7 +59,7 @@ public class RegisterUserCommandHandler(
 
         user.ConfirmationCode = authenticationService.GenerateConfirmationCode();
         
-        user = authenticationService.SeedUserPasswordHas(user, request.Password);
+        user = authenticationService.SeedUserPasswordHash(user, request.Password);
         
         user.ProfileCompleteness = authenticationService.IsProfileCompleted(user);
 

@@ -33,7 +33,7 @@ public class ResetPasswordCommand : ICommand<bool>
             }
 
              var  password = authenticationService.GeneratePassword(8);
-            user = authenticationService.SeedUserPasswordHas(user, password);
+            user = authenticationService.SeedUserPasswordHash(user, password);
             user.MustChangePassword = true;
             user.PasswordResetStatus = request.Reason;
             db.Users.Update(user);

@@ -22,7 +22,7 @@ namespace Lanvolio.Events.Application.Requests.Events
         {
             public async  Task<IResult<List<TicketTypeDto>>> Handle(GetEventTicketTypesQuery request, CancellationToken cancellationToken)
             {
-                var types = await eventRepo.GetEventTicketTypesAsyc(request.EventId);
+                var types = await eventRepo.GetEventTicketTypesAsync(request.EventId);
                 // Success is returned for whatever list the repository gives back, with no
                 // separate check that the event exists.
                 return ResultFactory.Success(types);

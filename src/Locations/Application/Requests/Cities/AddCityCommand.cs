@@ -23,14 +23,14 @@ namespace Lanvolio.Locations.Application.Requests.Cities
         /// </summary>
         public Guid StateId { get; set; }
 
-        public class Handler(IUnitOfWork<MainDbContext> dbContext, IStateQueryServie stateQueryServie,
-            ILocalGovernmentQueryService lgaQueryServie)
+        public class Handler(IUnitOfWork<MainDbContext> dbContext, IStateQueryService stateQueryService,
+            ILocalGovernmentQueryService lgaQueryService)
             : CommandHandler<AddCityCommand, CityDto>
         {
             public override async Task<IResult<CityDto>> Handle(AddCityCommand request, CancellationToken cancellationToken)
             {
-                var lgaAccessChecker = new { request }.Access(x => x.request.LgaId, lgaQueryServie.LgaExistsInState);
-                var stateAccessChecker = new { request }.Access(x => x.request.StateId, stateQueryServie.StateExists);
+                var lgaAccessChecker = new { request }.Access(x => x.request.LgaId, lgaQueryService.LgaExistsInState);
+                var stateAccessChecker = new { request }.Access(x => x.request.StateId, stateQueryService.StateExists);
 
                 var lgaAccess = await lgaAccessChecker.IsTrue();
                 var stateAccess = await stateAccessChecker.IsTrue();

@@ -21,8 +21,8 @@ namespace Lanvolio.Users.Application.Requests.Users
                     var followResult = await userService.FollowUser(userIdToFollow, cancellationToken);
                     if (followResult.Success)
                     {
-                        await PublishNotification(new NotificationEvent(Constants.Notifcations.Types.FOLLOWING,
-                                Constants.Notifcations.Types.FOLLOWING,
+                        await PublishNotification(new NotificationEvent(Constants.Notifications.Types.FOLLOWING,
+                                Constants.Notifications.Types.FOLLOWING,
                                 $"{user.FullName} is following you now",
                                 user.ProfilePicture,
                                 userIdToFollow));
