@@ -78,7 +78,7 @@ public class MainDbContext(DbContextOptions<MainDbContext> options, IPublisher p
             new RolePermission { Id = new Guid("00000000-0000-0000-0000-000000000001"), Code = "users.manage", Name = "Manage users" },
             new RolePermission { Id = new Guid("00000000-0000-0000-0000-000000000002"), Code = "events.manage", Name = "Manage events" });
         // The role of the users that events may list as contacts to remind, and the rating choices.
-        modelBuilder.Entity<Role>().HasData(new Role { Id = Lanvolio.Events.Models.Enums.UserRole.EventContactList._, Name = "Event contact list", DateCreated = new DateTime(2026, 1, 1) });
+        modelBuilder.Entity<Role>().HasData(new Role { Id = Lanvolio.Events.Models.Enums.UserRole.EventContactList.Id, Name = "Event contact list", DateCreated = new DateTime(2026, 1, 1) });
         modelBuilder.Entity<RatingOption>().HasData(Enumerable.Range(1, 5).Select(i => new RatingOption
             { Id = new Guid($"00000000-0000-0000-0000-0000000000a{i}"), Name = $"{i} star{(i > 1 ? "s" : "")}", Value = i, Type = "Event" }));
         // The one way to pay: by card through the payment gateway.

@@ -70,7 +70,7 @@ namespace Lanvolio.Application.Repository
         DbSet<EventReminder> EventReminders { get; set; }
         /// <summary>
         /// The events feed reads from this set, including the EventCentre navigation and its
-        /// Logisticser.
+        /// Owner.
         /// </summary>
         DbSet<Event> Events { get; set; }
         DbSet<EventTicket> EventTickets { get; set; }

@@ -89,7 +89,7 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
         if (request.ContactList?.Any() == true)
         {
             //Check if reminder role exists
-            var reminderRoleExists = await dbContext.Repository<UserRole>().AnyAsync(x => x.RoleId == Models.Enums.UserRole.EventContactList._);
+            var reminderRoleExists = await dbContext.Repository<UserRole>().AnyAsync(x => x.RoleId == Models.Enums.UserRole.EventContactList.Id);
             if (!reminderRoleExists) return Result.Failed<EventDto>("Bad request");
             foreach (var r in request.ContactList)
             {

@@ -1,6 +1,6 @@
 /*
  * Returns one page of active, non-deleted events, newest first, each flattened into an EventDto.
- * Each row includes its event centre's name and an id taken from the centre's Logisticser. The
+ * Each row includes its event centre's name and an id taken from the centre's Owner. The
  * filter does not depend on the caller, so every user sees the same feed.
  */
 using Lanvolio.Application.Repository;
@@ -25,7 +25,7 @@ namespace Lanvolio.Events.Application.Requests
             /// </summary>
             public async override Task<PagedResult<EventDto>> Handle(GetEventsFeedQuery request, CancellationToken cancellationToken)
             {
-                 // UserId is taken from EventCentre.Logisticser.Id, not from the event itself, and
+                 // UserId is taken from EventCentre.Owner.Id, not from the event itself, and
                  // is returned as a string.
                  var data = await _context.Events.Include(i => i.EventCentre)
                                             .Where(w => w.IsActive && !w.IsDeleted)
@@ -46,7 +46,7 @@ namespace Lanvolio.Events.Application.Requests
                         IsTicketBased = s.IsTicketBased,
                         ReactionPackageId = s.ReactionPackageId,
                         Venue = s.Venue,
-                        UserId = s.EventCentre.Logisticser.Id.ToString()
+                        UserId = s.EventCentre.Owner.Id.ToString()
                     })
                     .ToPaginatedListAsync(request.PageNumber, request.PageSize);
 

@@ -19,7 +19,7 @@ public class EventCentre
     public double? CenterLong { get; set; }
     public double Rating { get; set; }
     [System.ComponentModel.DataAnnotations.Schema.ForeignKey(nameof(CreatedBy))]
-    public Users.Models.Entities.User Logisticser { get; set; }
+    public Users.Models.Entities.User Owner { get; set; }
     [System.ComponentModel.DataAnnotations.Schema.ForeignKey(nameof(EventCentreTypeMapping.EventCenterId))]
     public ICollection<EventCentreTypeMapping> EventCentreTypeMappings { get; set; } = [];
     public ICollection<EventCentreApproval> Approvals { get; set; } = [];

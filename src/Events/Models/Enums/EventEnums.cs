@@ -15,6 +15,6 @@ public static class UserRole
     /// <summary>The role whose members can be put on an event's contact list.</summary>
     public static class EventContactList
     {
-        public static readonly Guid _ = new("00000000-0000-0000-0000-0000000000c1");
+        public static readonly Guid Id = new("00000000-0000-0000-0000-0000000000c1");
     }
 }

@@ -37,11 +37,11 @@ public class SetRolePermissionCommandHandler : Utility.Requests.CommandHandler<S
       role.AddPermission(permissionForUpdate);
     }
 
-    var menusUpdated = await Context.SaveChangesAsync(cancellationToken);
+    var permissionsUpdated = await Context.SaveChangesAsync(cancellationToken);
       
     // Any written row counts as success. A role that had no permissions and is given none writes
     // zero rows, which is reported as a server error.
-    return menusUpdated switch {
+    return permissionsUpdated switch {
       0 => Result.ServerError("Error assigning user role"),
       _ => Result.Success(),
     };
