@@ -18,14 +18,13 @@ public static class EventQueryExtension
     {
         // Filters apply in order: the request's query, category, going ids, the user-specific
         // filter, then upcoming events, before projection and pagination by Page and PageSize.
-        var dtoResult = await context.Events
+        return await context.Events
             .QueryBy(request)
             .CategoryFilter(request.EventType)
             .GoingFilter(request.GoingIds)
             .ApplyFilter(request, userId)
             .GetUpcomingEvents()
             .ProjectToPaginatedListAsync<Event, EventDto>(request.Page, request.PageSize);
-        return dtoResult;
     }
 
     public static async Task<EventDto> GetEventDetails(this ILanvolioContext context, Guid eventId, Guid userId)

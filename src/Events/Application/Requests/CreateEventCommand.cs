@@ -46,25 +46,17 @@ public class CreateEventCommandHandler(IUnitOfWork<MainDbContext> dbContext, ILo
         //Save event center for physical events that don't have an ID supplied (the place they add the venue when creating)
         var personasAccess = new { request }.Access(x => x.request.Personas, x => queryService.GetPersonas(x ?? []));
         var venueAccess= new { request }.Access(x => x.request.VenueId, x => queryService.GetVenue(x ?? Guid.Empty));
-        var categoryAccess = new { request }.Access(x => x.request.EventType, x => queryService.GetCategory(x));
 
         var personas = await personasAccess.GetAsync();
         if (personas is null) return Result.Failed<EventDto>("Invalid persona specified");
 
         if (request.VenueId is null && request.EventType is not Models.Enums.EventType.Online)
         {
-            var venueRequest = new
-            {
-                venue = request.Venue,
-                stateId = request.StateId,
-                cityId = request.CityId,
-                lgaId = request.LgaId
-            };
             var eventCenter = new EventCentre
             {
                 CreatedBy = currentUser.GetUserId(), DateCreated = DateTime.UtcNow,
-                Name = venueRequest.venue, Address = venueRequest.venue, StateId = venueRequest.stateId, TownId = venueRequest.cityId, LgaId = venueRequest.lgaId,
-                CountryId = (await dbContext.Repository<State>().GetAsync(venueRequest.stateId ?? Guid.Empty))?.CountryId ?? Guid.Empty
+                Name = request.Venue, Address = request.Venue, StateId = request.StateId, TownId = request.CityId, LgaId = request.LgaId,
+                CountryId = (await dbContext.Repository<State>().GetAsync(request.StateId ?? Guid.Empty))?.CountryId ?? Guid.Empty
             };
             await dbContext.Context.ValidateLocation(eventCenter.CountryId, eventCenter.StateId, eventCenter.LgaId, null);
             await dbContext.Repository<EventCentre>().AddAsync(eventCenter);

@@ -1,10 +1,9 @@
 /*
- * Reads that creating an event needs: the personas and the venue it names, whether its kind is
- * known, and the created event as a DTO.
+ * Reads that creating an event needs: the personas and the venue it names, and the created event
+ * as a DTO.
  */
 using Lanvolio.Events.Models.DTO;
 using Lanvolio.Events.Models.Entities;
-using Lanvolio.Events.Models.Enums;
 using Lanvolio.Users.Models.Entities;
 using Lanvolio.Utility.Extensions;
 using Microsoft.EntityFrameworkCore;
@@ -16,7 +15,6 @@ public interface IEventQueryService
     /// <summary>The personas of the ids, or null when an id is unknown.</summary>
     Task<List<Persona>> GetPersonas(Guid[] ids);
     Task<EventCentre> GetVenue(Guid id);
-    Task<bool> GetCategory(EventType type);
     Task<EventDto> GetEventDto(Guid id);
 }
 
@@ -29,6 +27,5 @@ public class EventQueryService(MainDbContext db) : IEventQueryService
     }
 
     public Task<EventCentre> GetVenue(Guid id) => db.EventCentres.FirstOrDefaultAsync(x => x.Id == id);
-    public Task<bool> GetCategory(EventType type) => Task.FromResult(Enum.IsDefined(type));
     public Task<EventDto> GetEventDto(Guid id) => db.Events.Where(x => x.Id == id).ProjectTo<Event, EventDto>().FirstOrDefaultAsync();
 }

@@ -28,7 +28,7 @@ public class SendDeleteProfileMessageCommand : Utility.Requests.Command {
       await SendDeleteProfileNotificationViaSMS(user);
 
       // The save count is not read; Accepted is returned whenever the user exists.
-      var deleteMessageSent = await Context.SaveChangesAsync(cancellationToken);
+      await Context.SaveChangesAsync(cancellationToken);
 
       return Result.Accepted("Message Send");
     }

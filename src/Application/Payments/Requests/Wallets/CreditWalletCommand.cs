@@ -48,7 +48,7 @@ namespace Lanvolio.Application.Payments.Requests.Wallets
 
                 if (wallet.UserId != creditedPayment.UserId)
                 {
-                    return Lanvolio.Utility.DTO.Results.Result.Failure("Payment does not belong to the current user.");
+                    return Result.Failure("Payment does not belong to the current user.");
                 }
 
                 // This reference check makes repeat calls return early. A second credit for

@@ -42,7 +42,6 @@ public class AddEventCommentCommand : Command<EventCommentSummaryDto>
 
             context.EventComments.Add(comment);
 
-            // UpdateEntityProperty Summary
             await context.EventReactionSummaries.UpsertForeignPropertyAsync(eventItem.Id, summary =>
             {
                 // With an existing summary row the count goes up by one, for example 4 becomes 5;

@@ -38,7 +38,6 @@ public class GetEventCommentQuery : IQuery<EventCommentSummaryDto>
             /// </summary>
             public async Task<IResult<EventCommentSummaryDto>> Handle(GetEventCommentQuery request, CancellationToken cancellationToken)
             {
-                //ReadEntityProperty Comments
                 var comments = await context.EventComments.Where(x => x.EventId == request.EventId)
                     .OrderByDescending(x => x.DateAdded)
                     .Select(x => new CommentDto

@@ -21,10 +21,9 @@ public class GetLgaQuery : IQuery<List<LgaDto>>
     {
         public override async Task<IResult<List<LgaDto>>> Handle(GetLgaQuery request, CancellationToken cancellationToken)
         {
-            var filter = (System.Linq.Expressions.Expression<Func<Lga, bool>>)(x =>
+            System.Linq.Expressions.Expression<Func<Lga, bool>> filter = x =>
             (request.StateId == null || x.StateId == request.StateId)
-            && (request.CountryId == null || x.State.CountryId == request.CountryId)
-            );
+            && (request.CountryId == null || x.State.CountryId == request.CountryId);
 
             var lgas = await repository.GetAllAsync(filter)
                 .Select(x => new LgaDto

@@ -21,9 +21,8 @@ public class GetStatesQuery : IQuery<List<StateDto>>
         public async Task<IResult<List<StateDto>>> Handle(GetStatesQuery request, CancellationToken cancellationToken)
         {
 
-            var filter = (System.Linq.Expressions.Expression<Func<State, bool>>)(x =>
-            (request.CountryId == null || x.CountryId == request.CountryId)
-            );
+            System.Linq.Expressions.Expression<Func<State, bool>> filter = x =>
+            (request.CountryId == null || x.CountryId == request.CountryId);
 
             var states = await repository.GetAllAsync(filter)
             .Select(x => new StateDto

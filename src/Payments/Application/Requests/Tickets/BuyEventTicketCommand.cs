@@ -25,9 +25,7 @@ public partial class BuyEventTicketCommandHandler : ICommandHandler<BuyEventTick
 {
     public async Task<IResult<TicketPurchaseInfo>> Handle(BuyEventTicketCommand request, CancellationToken cancellationToken)        
     {
-        var pChannel = request.PaymentChannelId;
-        
-        var paymentCharge = await _paymentProcessor.GetPaymentChargesAsync(pChannel);
+        var paymentCharge = await _paymentProcessor.GetPaymentChargesAsync(request.PaymentChannelId);
         if(paymentCharge <= 0) 
         {
             return Result.Error<TicketPurchaseInfo>("An errro occured while calculating service charge. Please try again later.");

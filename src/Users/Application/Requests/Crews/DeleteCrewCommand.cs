@@ -20,7 +20,7 @@ namespace Lanvolio.Users.Application.Requests.Crews
                 if (crews.Count > 0)
                 {
                     db.Crews.RemoveRange(crews);
-                    var savedChanges = await db.SaveChangesAsync(cancellationToken);
+                    await db.SaveChangesAsync(cancellationToken);
                     await PublishNotification(new CrewDeletedEvent
                     {
                         DeletedBy = new Utility.UserIdentity(user.Id, user.UserName),
